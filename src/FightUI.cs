@@ -1087,6 +1087,7 @@ public class FightUI : MonoBehaviour
         {
             FightUITaskShow(false);
         }
+        EnableFPSLoad();
     }
 
 
@@ -1454,7 +1455,7 @@ public class FightUI : MonoBehaviour
         superTimeProgressShow.fillAmount = progress;
     }
 
-    public void UpdateSuperPorgressShow(float progress)
+    public void UpdateSuperPorgressShow(float progress = 0)
     {
         // The bar is hidden when it is empty or full, and shown only while it is partly filled.
         if (progress <= 0 || progress >= 1)
@@ -2033,7 +2034,7 @@ public class FightUI : MonoBehaviour
                     {
                         ChannelPanel.SetActive(false);
                         collectGame.SetActive(false);
-                        videGame.SetActive(false);
+                        videGame.SetActive(true);
                         missionTipGame.SetActive(false);
                         videGame.GetComponent<DOTweenAnimation>().DORestart(true);
                     }
@@ -2419,6 +2420,7 @@ public class FightUI : MonoBehaviour
         if (isFirstGameGuidanceShow)
         {
             isFirstGameGuidanceShow = false;
+            StartCoroutine(newGameYiDao(0.2f));
         }
     }
 

@@ -29,6 +29,7 @@ public enum PlayState
     Game = 2,
     GameWait = 3,
     Over = 4,
+    Ready = 5,
 }
 
 public enum SkinType

@@ -140,7 +140,7 @@ public class MissilManager : MonoBehaviour {
     // 设置镖生成时间
     // <param name="isScale">是否延般生成时间</param>
     // <param name="time">延迟时间</param>
-    public void SetScaleTime(bool isScale , float time = 0)
+    public void SetScaleTime(bool isScale = false, float time = 0)
     {
         if (isScale)
         {

@@ -364,7 +364,7 @@ public class Player : MonoBehaviour
         juJi.SetActive(isShow);
     }
 
-    public void SetModelShow(bool isShow)
+    public void SetModelShow(bool isShow = true)
     {
         model.gameObject.SetActive(isShow);
     }

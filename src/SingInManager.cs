@@ -190,9 +190,11 @@ public class SingInManager : MonoBehaviour {
     }
     public IEnumerator AddGold()
     {
+        // Coins are signInCount * 100, taken when the claim starts this coroutine, before the
+        // count wraps after day seven.
+        int gold = signInCount * 100;
         yield return new WaitForSeconds(0.3f);
-        // Coins are signInCount * 100, using the value at the moment the coroutine resumes.
-        GameManager.Instance.SaveGold(signInCount * 100,false);
+        GameManager.Instance.SaveGold(gold,false);
     }
     void ShowSignInEffecte()
     {

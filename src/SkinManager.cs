@@ -422,12 +422,12 @@ public class SkinManager
 	/// </summary>
 	public void SingInSevernMoreModel()
 	{
-		// Collects list positions, not IDs, from index 7 onward for entries whose IsLocked is
-		// false; the award is offered only when at least one is found.
+		// Collects list positions, not IDs, from index 7 onward for entries that are still locked;
+		// the award is offered only when at least one is found.
 		skinModelID = new List<int>();
 		for (int i = 7; i < usePlane.usePlaneDateList.Count; i++)
 		{
-			if (!usePlane.usePlaneDateList[i].IsLocked)
+			if (usePlane.usePlaneDateList[i].IsLocked)
 			{
 				skinModelID.Add(i);
 			}

@@ -41,9 +41,9 @@ public class TaskTipUi : MonoBehaviour
 
     public void setMessage(TaskInfo taskInfo)
     {
-        // Looks up the next mission by Id+1 as a list index; for the last entry this runs past the
-        // end and throws.
-        TaskInfo nextTask = TaskManager.Instance.useTaskInfo.useTaskInfoList[taskInfo.Id + 1];
+        // Looks up the next mission by Id+1 as a list index, wrapping to the first after the last
+        // entry as TaskManager does.
+        TaskInfo nextTask = TaskManager.Instance.useTaskInfo.useTaskInfoList[(taskInfo.Id + 1) % TaskManager.Instance.useTaskInfo.useTaskInfoList.Count];
         // Labels show a 1-based position out of a fixed total of 100.
         task2Text.text = (taskInfo.Id + 1) + "/"
         + 100;
