@@ -140,9 +140,11 @@ public static class MainScene
         audioManager.AddScorePlayer = audio.AddComponent<AudioSource>();
         audio.AddComponent<SceneContentChange>().startEffs = new[] { Node("Canvas/Loding/Eff_Start") };
 
-        // The manager's own item (index 0) carries the trigger that moves to the spawn point; the
-        // children are the daily items, each made of the pieces gathered one per game.
+        // The manager's own item (index 0) carries the trigger that moves to the spawn point, and
+        // waits out of reach below the field; the children are the daily items, each made of the
+        // pieces gathered one per game.
         GameObject escape = Node("GetEscapeManager");
+        escape.transform.position = new Vector3(0, -1000, 0);
         escape.AddComponent<GetEscapeItem>();
         SphereCollider trigger = escape.AddComponent<SphereCollider>();
         trigger.radius = 3;

@@ -16,8 +16,25 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    protected const string ReturningPlayer = "{\"NewGame0\":1}";
+    protected static readonly string ReturningPlayer = Prefs();
     protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    /// <summary>Saved prefs of a player past the first launch, with the given keys.</summary>
+    protected static string Prefs(params (string key, object value)[] values) =>
+        System.Text.Json.JsonSerializer.Serialize(values.Append(("NewGame0", 1)).ToDictionary(v => v.key, v => v.value));
+
+    protected static string Date(int daysFromToday) => DateTime.Today.AddDays(daysFromToday).ToShortDateString();
+
+    /// <summary>What the game and the SDK wrote to the log meanwhile.</summary>
+    protected static string Log(Action action)
+    {
+        var log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        try { action(); }
+        finally { Console.SetError(stderr); }
+        return log.ToString();
+    }
 
     protected void Launch(string prefs = null, int seed = 1)
     {
@@ -82,9 +99,9 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>A returning player starts a run from the menu.</summary>
-    protected void StartRun(string prefs = ReturningPlayer)
+    protected void StartRun(string prefs = null)
     {
-        Launch(prefs);
+        Launch(prefs ?? ReturningPlayer);
         Tap("Canvas/Loding/Play");
         Wait(0.5f);
         Assert.Equal(PlayState.Game, GameManager.PlayState);

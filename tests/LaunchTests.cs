@@ -101,18 +101,7 @@ public class LaunchTests : GameTest
     public void LoginButtonAsksTheSdkToSignInAgain()
     {
         Launch(ReturningPlayer);
-        var log = new StringWriter();
-        var stderr = System.Console.Error;
-        System.Console.SetError(log);
-        try
-        {
-            Tap("Canvas/Loding/loginButton");
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
-        Assert.Contains("[Polymer] sign in", log.ToString());
+        Assert.Contains("[Polymer] sign in", Log(() => Tap("Canvas/Loding/loginButton")));
     }
 
     [Fact]

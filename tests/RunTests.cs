@@ -130,7 +130,7 @@ public class RunTests : GameTest
     [Fact]
     public void GoldTouchedAddsOneSavedGoldAndCountsForAGoldMissionAndVanishesAfter15Seconds()
     {
-        StartRun("{\"NewGame0\":1,\"TaskID0\":2}");
+        StartRun(Prefs(("TaskID0", 2)));
         StopSpawning();
         TipsManager.Instance.PropControl.CreatGold(Plane.transform.position + new Vector3(0, 0, 500));
         TipsManager.Instance.PropControl.CreatGold(Plane.transform.position + new Vector3(0, 0, 500));
