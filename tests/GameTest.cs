@@ -116,10 +116,10 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
-    /// <summary>A hit, then the revive panel's end button: the game-over panel.</summary>
+    /// <summary>Hits until one gets through the shield, then the revive panel's end button: game over.</summary>
     protected static void EndRun()
     {
-        HitPlane();
+        for (int i = 0; i < 5 && GameManager.PlayState == PlayState.Game; i++) HitPlane();
         WaitUntil(() => Shown("Canvas/Resurgence/BG_1") && Host.Find("Canvas/Resurgence/BG_1").GetComponent<Button>().interactable, 5);
         Tap("Canvas/Resurgence/BG_1");
         WaitUntil(() => Shown("Canvas/Defeated"), 10);
