@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -61,7 +62,20 @@ public class AdsAndStoreTests : GameTest
     public void APaidStoreGrantsTheCoinsAndRemovesTheInterstitials()
     {
         Launch(ReturningPlayer);
-        Polymer.PolyBaseApi.storeAnswersPaid = true;
+        Func<string, int> store = Polymer.PolyBaseApi.storeAnswer;
+        Polymer.PolyBaseApi.storeAnswer = product => 0;
+        try
+        {
+            BuyEverything();
+        }
+        finally
+        {
+            Polymer.PolyBaseApi.storeAnswer = store;
+        }
+    }
+
+    void BuyEverything()
+    {
         OpenTopUp();
         Tap("Canvas/TopUp/Bg/TopUp_1/Image (1)");
         Host.Step();

@@ -49,7 +49,6 @@ public abstract class GameTest : IDisposable
             if (type.TypeInitializer != null)
                 unsafe { ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
         }
-        Polymer.PolyBaseApi.storeAnswersPaid = false;
         MainScene.Load(Data, seed);
         Host.Step();
     }

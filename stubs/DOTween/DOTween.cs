@@ -154,7 +154,7 @@ namespace DG.Tweening
             return DOTween.On(target, duration, t =>
             {
                 from = t.rotation;
-                to = Quaternion.LookRotation(towards - t.position);
+                to = Quaternion.LookRotation(towards - t.position, Vector3.up);
             }, e => target.rotation = Quaternion.SlerpUnclamped(from, to, e));
         }
 

@@ -10,8 +10,8 @@ namespace Polymer
 {
     public static class PolyBaseApi
     {
-        /// <summary>Payment answers: 1 is unpaid. Only code among the tests may switch the store to paid.</summary>
-        public static bool storeAnswersPaid;
+        /// <summary>The store's answer to a payment: always 1, unpaid. Only code among the tests may answer otherwise.</summary>
+        public static Func<string, int> storeAnswer = productId => 1;
 
         public static bool isRewardReady() => true;
 
@@ -36,9 +36,9 @@ namespace Polymer
 
         public static void pay(string productId, Action<int, string> onResult)
         {
-            bool paid = storeAnswersPaid;
-            Debug.Log("[Polymer] pay " + productId + ": " + (paid ? "paid" : "purchase failed"));
-            Host.Post(() => onResult(paid ? 0 : 1, productId));
+            int code = storeAnswer(productId);
+            Debug.Log("[Polymer] pay " + productId + ": " + (code == 1 ? "purchase failed" : "paid"));
+            Host.Post(() => onResult(code, productId));
         }
 
         public static void restorePurchases(Action<int, string> onResult)

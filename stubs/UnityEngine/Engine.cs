@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using DG.Tweening;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
@@ -143,8 +142,6 @@ namespace UnityEngine
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == argc);
             return methods[key] = m;
         }
-
-        internal static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name, 0) != null;
 
         /// <summary>Calls a method by name; a message declared without its argument is called without it.</summary>
         internal static void Call(MonoBehaviour mb, string name, object[] args = null)

@@ -178,6 +178,5 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
     }
 }

@@ -77,17 +77,14 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture2D : Texture
     {
-        readonly TextureFormat format;
-
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
             this.width = width;
             this.height = height;
-            this.format = format;
         }
 
         /// <summary>Nothing is rendered here, so the frame read back is blank.</summary>
@@ -97,7 +94,7 @@ namespace UnityEngine
 
         public byte[] EncodeToPNG()
         {
-            int channels = format == TextureFormat.RGB24 ? 3 : 4;
+            const int channels = 3;
             var raw = new MemoryStream();
             using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
             {
@@ -109,7 +106,7 @@ namespace UnityEngine
             var header = new MemoryStream();
             header.Write(BigEndian(width));
             header.Write(BigEndian(height));
-            header.Write(new byte[] { 8, (byte)(channels == 3 ? 2 : 6), 0, 0, 0 });
+            header.Write(new byte[] { 8, 2, 0, 0, 0 });
             Chunk(png, "IHDR", header.ToArray());
             Chunk(png, "IDAT", raw.ToArray());
             Chunk(png, "IEND", new byte[0]);

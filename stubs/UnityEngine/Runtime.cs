@@ -32,7 +32,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, IPhonePlayer = 8 }
+    public enum RuntimePlatform { Android = 11 }
 
     public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
@@ -153,15 +153,14 @@ namespace UnityEngine
                 asset = AssetReader.Read(typeof(T), System.IO.File.ReadAllText(json), assets);
             else if (typeof(T) == typeof(TextAsset) && System.IO.File.Exists(txt))
                 asset = new TextAsset { text = System.IO.File.ReadAllText(txt) };
+            else if (typeof(ScriptableObject).IsAssignableFrom(typeof(T))) return null;
             else if (typeof(T) == typeof(GameObject))
             {
                 var blank = new GameObject(path);
                 Engine.MakeAsset(blank);
                 asset = blank;
             }
-            else if (!typeof(T).IsAbstract && typeof(T) != typeof(ScriptableObject) && !typeof(ScriptableObject).IsAssignableFrom(typeof(T)))
-                asset = (Object)Activator.CreateInstance(typeof(T), true);
-            else return null;
+            else asset = (Object)Activator.CreateInstance(typeof(T), true);
             asset.name = path;
             assets[path] = asset;
             return (T)asset;
