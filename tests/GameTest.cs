@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,6 +19,9 @@ public abstract class GameTest : IDisposable
 {
     protected static readonly string ReturningPlayer = Prefs();
     protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    /// <summary>The phone's language is English unless a test says otherwise.</summary>
+    protected GameTest() => CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
     /// <summary>Saved prefs of a player past the first launch, with the given keys.</summary>
     protected static string Prefs(params (string key, object value)[] values) =>

@@ -71,22 +71,14 @@ public class LaunchTests : GameTest
     [Fact]
     public void ChineseSystemLanguageGetsTheChineseTexts()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
-        try
-        {
-            Launch();
-            Assert.Equal("开始", TextAt("Canvas/Loding/Play/Text"));
-            Assert.Equal("UI/Title_CN", ImageAt("Canvas/Loding/Title").sprite.name);
-            Assert.Equal("完成1局游戏", TextAt("Canvas/Task/Task_End/Describe"));
-            Tap("Canvas/Guidance/Exit");
-            WaitUntil(() => Time.timeScale == 0, 8);
-            Assert.Equal("点击并滑动以躲避导弹！", TextAt("Canvas/newGameShowText"));
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        Launch();
+        Assert.Equal("开始", TextAt("Canvas/Loding/Play/Text"));
+        Assert.Equal("UI/Title_CN", ImageAt("Canvas/Loding/Title").sprite.name);
+        Assert.Equal("完成1局游戏", TextAt("Canvas/Task/Task_End/Describe"));
+        Tap("Canvas/Guidance/Exit");
+        WaitUntil(() => Time.timeScale == 0, 8);
+        Assert.Equal("点击并滑动以躲避导弹！", TextAt("Canvas/newGameShowText"));
     }
 
     [Fact]
