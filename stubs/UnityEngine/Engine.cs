@@ -345,11 +345,9 @@ namespace UnityEngine
                 if (!co.done && co.atEndOfFrame) Advance(co);
             coroutines.RemoveAll(co => co.done || co.owner.destroyed);
 
-            foreach (var d in pendingDestroys.Where(p => p.due <= time).ToList())
-            {
-                pendingDestroys.Remove(d);
-                DestroyNow(d.obj);
-            }
+            var due = pendingDestroys.Where(p => p.due <= time).ToList();
+            pendingDestroys.RemoveAll(p => p.due <= time);
+            foreach (var d in due) DestroyNow(d.obj);
             invokes.RemoveAll(i => i.mb.destroyed);
             keysDown.Clear();
             PlayerPrefs.Flush();

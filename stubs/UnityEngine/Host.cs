@@ -30,6 +30,7 @@ namespace UnityEngine.SceneManagement
             Application.quitRequested = false;
             Application.targetFrameRate = -1;
             Application.persistentDataPath = Path.GetFullPath(dataPath);
+            Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Load();
             Random.rng = new System.Random(seed);
             Engine.building++;
