@@ -35,7 +35,8 @@ namespace UnityEngine
             timeScale = 1;
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(o => o.inScene && !o.destroyed).ToList();
+        /// <summary>A copy: live scene objects in creation order (assets and destroyed ones are not listed).</summary>
+        internal static IEnumerable<GameObject> SceneObjects() => objects.ToList();
 
         internal static void Register(GameObject go)
         {
@@ -212,7 +213,8 @@ namespace UnityEngine
             {
                 clone = CloneTree(source, map);
                 clone.name = source.name + "(Clone)";
-                foreach (var pair in map.Where(p => p.Key is Component).ToList()) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+                foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
+                    CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
             finally { cloning--; }
             if (position.HasValue) clone.transform.position = position.Value;
@@ -355,7 +357,7 @@ namespace UnityEngine
 
         static void Physics()
         {
-            var live = components.OfType<Collider>().Where(c => c.isEnabled && !c.destroyed && c.owner.activeInHierarchy).ToList();
+            var live = components.OfType<Collider>().Where(Live).ToList();
             var now = new HashSet<(int, int)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
