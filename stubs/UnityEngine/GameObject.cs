@@ -78,15 +78,18 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.destroyed) Engine.Call(mb, methodName, value == null ? null : new[] { value });
         }
 
-        /// <summary>Active objects only; a path "A/B" starts at a root object named A.</summary>
-        public static GameObject Find(string name)
+        /// <summary>Active objects only; a path "A/B" (or "/A") starts at a root object named A.</summary>
+        public static GameObject Find(string name) => Find(name, true);
+
+        internal static GameObject Find(string name, bool activeOnly)
         {
             string[] parts = name.Trim('/').Split('/');
+            bool fromRoot = name.StartsWith("/") || parts.Length > 1;
             foreach (var go in Engine.SceneObjects())
             {
-                if (go.name != parts[0] || (parts.Length > 1 && go.transform.parentTransform != null)) continue;
+                if (go.name != parts[0] || (fromRoot && go.transform.parentTransform != null)) continue;
                 Transform t = parts.Length > 1 ? go.transform.Find(string.Join("/", parts.Skip(1))) : go.transform;
-                if (t != null && t.owner.activeInHierarchy) return t.owner;
+                if (t != null && (t.owner.activeInHierarchy || !activeOnly)) return t.owner;
             }
             return null;
         }

@@ -53,16 +53,7 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>Any object by path from a root, inactive ones included.</summary>
-        public static GameObject Find(string path)
-        {
-            string[] parts = path.Trim('/').Split('/');
-            foreach (var root in Engine.SceneObjects().Where(o => o.transform.parent == null && o.name == parts[0]))
-            {
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null) return t.gameObject;
-            }
-            return null;
-        }
+        public static GameObject Find(string path) => GameObject.Find("/" + path.TrimStart('/'), false);
 
         public static IEnumerable<GameObject> Roots => Engine.SceneObjects().Where(o => o.transform.parent == null);
 
