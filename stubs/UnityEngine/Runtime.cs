@@ -119,7 +119,6 @@ namespace UnityEngine
         internal static void Flush()
         {
             if (!dirty) return;
-            Directory.CreateDirectory(Application.persistentDataPath);
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             dirty = false;
         }
