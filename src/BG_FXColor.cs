@@ -194,7 +194,7 @@ public class BG_FXColor : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.A))
         {
-            ChangeColor(i = Random.Range(1, 10));
+            ChangeColor(i = Random.Range(1, 11));
         }
     }
     public void SetModelID()
@@ -347,7 +347,6 @@ public class BG_FXColor : MonoBehaviour
                 SuperArmorFX.Instance.OnFogColor = OnFogColor10;
                 SuperArmorFX.Instance.OnFilterColorUp = OnFilterColorUp10;
                 SuperArmorFX.Instance.OnFilterColorDown = OnFilterColorDown10;
-                SuperArmorFX.Instance.OnFilterColorDown = OnFilterColorMiddle10;
                 SuperArmorFX.Instance.OnFilterColorMiddle = OnFilterColorMiddle10;
                 RenderSettings.fogEndDistance = 330;
                 GameScene[7].gameObject.SetActive(true);

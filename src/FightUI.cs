@@ -2431,7 +2431,7 @@ public class FightUI : MonoBehaviour
     private void UpdateGuiDanceShow(int count)
     {
         //自定义当前显示为
-        count = Mathf.Abs(ShowCount) % 4 == 0 ? 4 : Mathf.Abs(ShowCount) % 4;
+        count = (ShowCount % 4 + 4) % 4 == 0 ? 4 : (ShowCount % 4 + 4) % 4;
         CountShow.text = count + "/4";
 
         switch (count)

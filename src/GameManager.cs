@@ -167,7 +167,7 @@ public class GameManager
                 CreatCount--;
                 creatID.Remove(2);
             }
-            name = creatID[Random.Range(0, CreatCount)];
+            name = creatID[Random.Range(0, Mathf.Min(CreatCount, creatID.Count))];
             if (name == 2)
             {
                 CreatType2Count++;

@@ -103,10 +103,9 @@ public class GetEscapeManager : MonoBehaviour
         endPanelImage.sprite = Resources.Load<Sprite>("UI/" + item);
         endPanelNumImage.sprite = Resources.Load<Sprite>("UI/" + item + currentCreatID);
 
-        // At this point the chosen item is active and the others are not. GetComponentsInChildren
-        // skips inactive objects by default, so only the chosen item's pieces are gathered. The
+        // Only the chosen item's pieces are gathered, those hidden by an earlier spawn included. The
         // item is then hidden until a piece is spawned.
-        escapeItems = GetComponentsInChildren<MeshFilter>();
+        escapeItems = GetEscapeItems[currentCreatID].GetComponentsInChildren<MeshFilter>(true);
         GetEscapeItems[currentCreatID].gameObject.SetActive(false);
     }
     void Update()

@@ -221,9 +221,10 @@ public class Missile : MonoBehaviour {
     // 击中之后
     private void UpdateDeadShow(bool isSuper = false)
     {
-        // Disables movement and collision at once so no second hit is processed; the object is
-        // hidden 1.5 s later so the death effect can play.
+        // Disables movement, collision and the lifetime count at once so no second hit or expiry
+        // is processed; the object is hidden 1.5 s later so the death effect can play.
         Move = false;
+        isDead = true;
         missileCollider.enabled = false;
         effDeadNormal.SetActive(!isSuper);
         effDeadSuper.SetActive(isSuper);

@@ -98,12 +98,13 @@ public class Player : MonoBehaviour
 
     void Update()
     {
-        // Z wipes all saved prefs and X adds 100000 gold on any key press, in every play state.
-        if (Input.GetKeyDown(KeyCode.Z))
+        // Test keys of a development build: Z wipes all saved prefs and X adds 100000 gold, in
+        // every play state.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Z))
         {
             PlayerPrefs.DeleteAll();
         }
-        if (Input.GetKeyDown(KeyCode.X))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.X))
         {
             GameManager.Instance.SaveGold(100000);
         }
@@ -252,13 +253,13 @@ public class Player : MonoBehaviour
 
         currentPos = new Vector3(transform.position.x + pos.x, transform.position.y, transform.position.z + pos.y);
         transform.DOLookAt(currentPos, rotateTime);
-        // Crossing forward with the world-space target gives a Y that grows with distance from the
-        // origin, not only with the turn angle; beyond ±20 the model banks to ±60 degrees.
-        if (Vector3.Cross(transform.forward, currentPos).y > changeRotateModelAngle)
+        // The turn angle from forward to the target, positive to the right; beyond ±20 degrees
+        // the model banks to ±60 degrees.
+        if (Vector3.SignedAngle(transform.forward, currentPos - transform.position, Vector3.up) > changeRotateModelAngle)
         {
             model.DOLocalRotate(new Vector3(0, 0, maxRotateAngle), rotateModelSpeed).SetEase(Ease.Linear);
         }
-        else if (Vector3.Cross(transform.forward, currentPos).y < -changeRotateModelAngle)
+        else if (Vector3.SignedAngle(transform.forward, currentPos - transform.position, Vector3.up) < -changeRotateModelAngle)
         {
             model.DOLocalRotate(new Vector3(0, 0, -maxRotateAngle), rotateModelSpeed).SetEase(Ease.Linear);
         }

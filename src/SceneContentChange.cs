@@ -11,6 +11,7 @@ using UnityEngine;
 public class SceneContentChange : MonoBehaviour
 {
     public GameObject[] startEffs;
+    private Texture2D shot;
 
     public void SetStartEffDisable(bool isDisable)
     {
@@ -28,7 +29,9 @@ public class SceneContentChange : MonoBehaviour
     private IEnumerator CaptureScreen()
     {
         yield return new WaitForEndOfFrame();
-        Texture2D shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        // The panels show only the newest shot, so the one before it is freed.
+        Destroy(shot);
+        shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         shot.Apply();
         File.WriteAllBytes(Application.persistentDataPath + "/lastss.jpg", shot.EncodeToPNG());

@@ -71,7 +71,7 @@ public class SingInManager : MonoBehaviour {
         {
             UpdateNextSingInShow();
         }
-        if (isSignIn && ((DateTime.Today.Subtract(signDateTime).Days) > 0) ||Input.GetKeyDown(KeyCode.Space))
+        if (isSignIn && ((DateTime.Today.Subtract(signDateTime).Days) > 0) || Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             // A gap of exactly one day keeps the streak. Two or more days since the last claim
             // resets it to zero. For example, claimed Monday and opened Wednesday gives Days = 2,

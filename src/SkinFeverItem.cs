@@ -122,6 +122,7 @@ public class SkinFeverItem : MonoBehaviour
               {
                   // The unlock steps run only after the overlay has scaled to zero over 0.2 s, so
                   // state and UI change together when the animation ends.
+                  LockBGBtn.interactable = false;
                   LockBGBtn.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
                   {
                       TipsManager.Instance.FightUI.OnClickLockedBtn(ID, SkinType, 0);
@@ -154,6 +155,7 @@ public class SkinFeverItem : MonoBehaviour
 
               if (GameManager.Gold - date.money >= 0)
               {
+                  LockBGBtn.interactable = false;
                   LockBGBtn.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
                   {
                       // The gold branch passes the price as the third argument, where the task

@@ -157,6 +157,7 @@ public class SkinPlayerBgItem : MonoBehaviour
               if (PlayerPrefs.GetInt("TaskID0") - date.money >= 0)
               {
                   // Unlocking waits until the overlay's 0.2 s shrink has finished.
+                  LockBGBtn.interactable = false;
                   LockBGBtn.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
                   {
                       TipsManager.Instance.FightUI.OnClickLockedBtn(ID, SkinType,0);
@@ -187,6 +188,7 @@ public class SkinPlayerBgItem : MonoBehaviour
 
               if (GameManager.Gold - date.money >= 0)
               {
+                  LockBGBtn.interactable = false;
                   LockBGBtn.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
                   {
                       TipsManager.Instance.FightUI.OnClickLockedBtn(ID, SkinType, date.money);

@@ -124,8 +124,9 @@ public class SkinPlayerModelItem : MonoBehaviour
         // An exact balance is enough to buy, for example Gold 500 with price 500.
         if (GameManager.Gold - date.money >= 0)
         {
-            // The purchase steps run only after the 0.2 s shrink finishes, so a second tap during
-            // the tween can queue a second purchase.
+            // The purchase steps run only after the 0.2 s shrink finishes; the lock takes no
+            // second tap meanwhile, so only one purchase is queued.
+            LockBGBtn.interactable = false;
             LockBGBtn.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
                 {
                     TipsManager.Instance.FightUI.OnClickLockedBtn(ID, SkinType, date.money);

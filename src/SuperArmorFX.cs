@@ -79,17 +79,17 @@ public class SuperArmorFX : MonoBehaviour{
 			}
 		}
 
-        // Invincible fade; fog uses timer01, weighted toward Off at the start and reaching
-        // OnFogColor as timer01 hits 0.
+        // Invincible fade; fog and filters use timer01, weighted toward Off at the start and
+        // reaching the On colours as timer01 hits 0.
         if (isOnSuper) // 霸体颜色变换
         {
 			timer01 -= Time.deltaTime;
 
 			RenderSettings.fogColor = Color.Lerp(OnFogColor, OffFogColor, timer01);
 
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OFFnFilterColorUp, OnFilterColorUp, timer));
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OnFilterColorDown, OnFilterColorDown, timer));
-			BG_FXColor.Instance.FilterMaterial.SetColor("_MiddleColor", Color.Lerp(OnFilterColorMiddle, OffFilterColorMiddle, timer));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OnFilterColorUp, OFFnFilterColorUp, timer01));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OnFilterColorDown, OFFnFilterColorDown, timer01));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_MiddleColor", Color.Lerp(OnFilterColorMiddle, OffFilterColorMiddle, timer01));
 			// Runs once per OnGlowScrn call; isOnSuper stays false until the next one.
 			if (timer01 <= 0)
             {

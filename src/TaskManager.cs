@@ -15,8 +15,7 @@ public class TaskManager
     private static TaskManager _instance = null;
 
     /// <summary>
-    /// Only its Length is used: the mission index wraps modulo 100 here, whatever the size of
-    /// useTaskInfoList.
+    /// Not read: the mission index wraps at the size of useTaskInfoList.
     /// </summary>
     TaskInfo[] taskInfos = new TaskInfo[100];
 
@@ -272,7 +271,7 @@ public class TaskManager
             else
             {
                 // On a failed round this zeroes the gold counter, not the missile counter;
-                // currentMissileCount is never reset in this class.
+                // OverTaskNext resets both before the next round.
                 currentGoldCount = 0;
                 currentGameCount = 0;
                 skipButtonShow();
@@ -456,6 +455,7 @@ public class TaskManager
         // next round begins.
         currentSuperCount = 0;
         currentGoldCount = 0;
+        currentMissileCount = 0;
     }
     /// <summary>
     /// 进入到下个任务
@@ -479,8 +479,8 @@ public class TaskManager
         }
         currentTaskID++;
         Debug.Log(currentTaskID + "===========idpppp");
-        // Wraps to 0 after index 99, so the sequence loops.
-        currentTaskID = currentTaskID % taskInfos.Length;
+        // Wraps to 0 after the last mission, so the sequence loops.
+        currentTaskID = currentTaskID % useTaskInfo.useTaskInfoList.Count;
         Debug.Log(currentTaskID + "===========id");
         GetStartCurrentTask();//任务设置为第几个之后获得当前任务
         PlayerPrefs.SetInt("TaskID0", currentTaskID);

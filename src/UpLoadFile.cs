@@ -25,6 +25,7 @@ public class UpLoadFile : MonoBehaviour
         mTexture.Apply();
 
         byte[] bytes = mTexture.EncodeToPNG();
+        Destroy(mTexture);
         File.WriteAllBytes(mFileName, bytes);
     }
     public void text()

@@ -104,11 +104,12 @@ public class player_FX : MonoBehaviour
         BGFX01 = false;
     }
     /// <summary>
-    /// Resets any blink still running before the power-up starts again, so the two effects don't
-    /// overlap.
+    /// Resets any blink still running, and any end of power still waiting, before the power-up
+    /// starts again, so the two effects don't overlap.
     /// </summary>
     public void OnBG()
     {
+        StopAllCoroutines();
         isBackColor = false;
         isPlayerPower = false;
         PowerCount = 0;

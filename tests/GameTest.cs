@@ -20,8 +20,12 @@ public abstract class GameTest : IDisposable
     protected static readonly string ReturningPlayer = Prefs();
     protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-    /// <summary>The phone's language is English unless a test says otherwise.</summary>
-    protected GameTest() => CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+    /// <summary>The phone's language is English and the build a development one unless a test says otherwise.</summary>
+    protected GameTest()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Debug.isDebugBuild = true;
+    }
 
     /// <summary>Saved prefs of a player past the first launch, with the given keys.</summary>
     protected static string Prefs(params (string key, object value)[] values) =>

@@ -22,6 +22,9 @@ public class LaunchTests : GameTest
         Assert.Equal("4/4", TextAt("Canvas/Guidance/Text"));
         Assert.True(Shown("Canvas/Guidance/BG_1/Guidance_5"));
         Assert.False(Shown("Canvas/Guidance/BG_1/Guidance_4"));
+        Tap("Canvas/Guidance/Left");
+        Assert.Equal("3/4", TextAt("Canvas/Guidance/Text"));
+        Tap("Canvas/Guidance/Right");
         Tap("Canvas/Guidance/Right");
         Tap("Canvas/Guidance/Right");
         Assert.Equal("2/4", TextAt("Canvas/Guidance/Text"));
@@ -99,7 +102,16 @@ public class LaunchTests : GameTest
     [Fact]
     public void KeysWipeDataAddGoldChangeColoursAndFlyCoins()
     {
-        Launch(ReturningPlayer);
+        // A shipped build has no test keys.
+        Launch(Prefs(("Gold0", 5)));
+        Debug.isDebugBuild = false;
+        Key(KeyCode.X);
+        Key(KeyCode.Z);
+        Assert.Equal(5, PlayerPrefs.GetInt("Gold0"));
+
+        Debug.isDebugBuild = true;
+        PlayerPrefs.SetInt("Gold0", 0);
+        Relaunch();
         Key(KeyCode.X);
         Assert.Equal(100000, GameManager.Gold);
         Assert.Equal(100000, PlayerPrefs.GetInt("Gold0"));

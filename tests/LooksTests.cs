@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,6 +20,11 @@ public class LooksTests : GameTest
             Assert.Equal(i == 1, bg.GameScene1[i].activeSelf);
         }
         Assert.Equal(bg.OnFogColor03, SuperArmorFX.Instance.OnFogColor);
+
+        bg.OnFilterColorDown10 = Color.green;
+        PlayerPrefs.SetInt("bgIdkey", 10);
+        bg.SetModelID();
+        Assert.Equal(Color.green, SuperArmorFX.Instance.OnFilterColorDown);
     }
 
     [Fact]
@@ -53,6 +59,30 @@ public class LooksTests : GameTest
         Wait(3.5f);
         Assert.Equal(Plane.ModeColr, plane.GetColor("_MainColor"));
         Assert.Equal(BG_FXColor.Instance.FogColor01, RenderSettings.fogColor);
+    }
+
+    [Fact]
+    public void ASecondFeverKeepsItsGlowUntilItsOwnEnd()
+    {
+        StartRun();
+        for (int fever = 0; fever < 2; fever++)
+        {
+            GameManager.Instance.AddMissile(Plane.transform.position + new Vector3(30, 0, 0));
+            GameObject held = GameManager.Instance.missileList.Last();
+            while (!Plane.isCurrentSuper)
+            {
+                held.transform.position = Plane.transform.position - Plane.transform.forward * 5;
+                Host.Step();
+            }
+            TipsManager.Instance.MissilManager.creatTime = 1000;
+            // The first fever's glow would end 16 s after it began; the second begins at about 13 s.
+            for (int second = 0; second < 12; second++)
+            {
+                Plane.isGod = true;
+                Wait(1);
+            }
+        }
+        Assert.Equal(1.2f, BloomEffect.Instance.bloomFactor);
     }
 
     [Fact]

@@ -128,5 +128,32 @@ public class MissionTests : GameTest
         Assert.Equal("1/100", Total);
         Assert.Equal("Play 1 game", Describe);
         Assert.Equal(200, GameManager.Gold);
+
+        // A saved list of 50 missions comes round after its own last one.
+        TaskManager.Instance.useTaskInfo.useTaskInfoList.RemoveRange(50, 50);
+        TaskManager.Instance.saveTask();
+        PlayerPrefs.SetInt("TaskID0", 49);
+        Relaunch();
+        TaskManager.Instance.OnClickSkipBtn(true);
+        Assert.Equal(0, PlayerPrefs.GetInt("TaskID0"));
+        Assert.Equal("Play 1 game", Describe);
+    }
+
+    [Fact]
+    public void AMissileMissionCountsEachGamesOwnMissiles()
+    {
+        Launch(Prefs(("TaskID0", 9)));
+        Assert.Equal("Destroy 3 missiles in fever mode in total", Describe);
+        foreach (int missiles in new[] { 2, 0 })
+        {
+            TaskManager.Instance.currentMissileCount += missiles;
+            EndGameWith(0);
+            TipsManager.Instance.FightUI.StartCoroutine(TaskManager.Instance.OverTaskNext(0));
+            Host.Step();
+        }
+        Assert.Equal("0/1", Progress);
+        TaskManager.Instance.currentMissileCount += 1;
+        EndGameWith(0);
+        Assert.Equal("1/1", Progress);
     }
 }

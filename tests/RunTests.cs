@@ -44,6 +44,12 @@ public class RunTests : GameTest
         Assert.Equal(2, Missiles.currentCreatTypeCount);
         Wait(0.2f);
         Assert.Equal(3, Missiles.currentCreatTypeCount);
+
+        // With a fourth kind allowed, draws still come from the three pools.
+        Missiles.maxCreatTypeCount = 4;
+        Wait(10);
+        Assert.Equal(4, Missiles.currentCreatTypeCount);
+        for (int i = 0; i < 20; i++) GameManager.Instance.AddMissile(Plane.transform.position - new Vector3(0, 0, 3000));
     }
 
     [Fact]
@@ -64,9 +70,11 @@ public class RunTests : GameTest
         Wait(2);
         Transform model = Plane.transform.Find("Model");
         Drag(100, 0);
+        Assert.InRange(model.localEulerAngles.z, 1, 60);
         Wait(1.5f);
         Assert.True(Plane.transform.forward.x > 0.7f, "turned right");
-        Assert.InRange(model.localEulerAngles.z, 10, 350);
+        // Flying straight again, far from the world's origin: the bank eases off.
+        Assert.InRange(model.localEulerAngles.z, 0, 5);
         Drag(-200, 0);
         Wait(2);
         Assert.True(Plane.transform.forward.x < -0.7f, "turned left");
@@ -125,6 +133,23 @@ public class RunTests : GameTest
         // 10 units at a random angle from a missile, plus the pool's whole-unit X jitter.
         Assert.All(gold, g => Assert.Contains(Enumerable.Range(-15, 30), j => pair.Any(m =>
             Mathf.Abs(Vector3.Distance(g.transform.position - new Vector3(j, 0, 0), m.transform.position) - 10) < 0.01f)));
+
+        // One that collides in its last 1.5 s scores for the collision only.
+        GameObject old = NewMissileAt(side);
+        MeshRenderer oldModel = old.transform.Find("Model").GetComponent<MeshRenderer>();
+        void KeepAway()
+        {
+            old.transform.position = Plane.transform.position - Plane.transform.forward * 60;
+            Host.Step();
+        }
+        // Kept away until its first flash, 4.4 s before it expires, and 3.5 s more.
+        while (oldModel.material.GetFloat("_Power") == 0) KeepAway();
+        for (int frame = 0; frame < 210; frame++) KeepAway();
+        NewMissileAt(old.transform.position);
+        Wait(0.1f);
+        score = GameManager.PlayScore;
+        Wait(1.5f);
+        Assert.Equal(score, GameManager.PlayScore);
     }
 
     [Fact]

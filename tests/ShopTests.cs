@@ -57,6 +57,21 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ALockTakesNoSecondTapDuringItsShrinkAndChargesOnce()
+    {
+        Launch(Prefs(("Gold0", 20000)));
+        OpenShop();
+        foreach ((string tab, string tile) in new[] { ("Model", Planes + "Plane_2"), ("Fever", Fevers + "Fever_5"), ("SceneBG", Backgrounds + "BG_5") })
+        {
+            Tap("Canvas/Skin/Button/" + tab);
+            Tap(tile + "/Locked");
+            Assert.False(Host.Find(tile + "/Locked").GetComponent<Button>().interactable);
+            Wait(0.3f);
+        }
+        Assert.Equal(20000 - 1111 - 5555 - 5000, GameManager.Gold);
+    }
+
+    [Fact]
     public void ShortOfGoldTheVideoTipStatesTheShortfall()
     {
         Launch(Prefs(("Gold0", 1000)));

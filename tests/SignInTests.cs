@@ -108,6 +108,10 @@ public class SignInTests : GameTest
         Tap(Days + 1);
         Wait(0.1f);
         Assert.NotEqual("00:00:00", TextAt("Canvas/SignIn/Image/BG/Time"));
+        Debug.isDebugBuild = false;
+        Key(KeyCode.Space);
+        Assert.False(Claimable(2));
+        Debug.isDebugBuild = true;
         Key(KeyCode.Space);
         Assert.Equal("00:00:00", TextAt("Canvas/SignIn/Image/BG/Time"));
         Assert.True(Claimable(2));

@@ -100,7 +100,7 @@ namespace UnityEngine
             {
                 if (!(c is MonoBehaviour mb)) continue;
                 Sleep(mb);
-                foreach (var co in coroutines.Where(r => r.owner == mb)) co.done = true;
+                StopCoroutines(mb);
             }
             foreach (var child in go.transform.children.ToArray()) SleepTree(child.owner);
         }
@@ -175,6 +175,11 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) =>
             invokes.Add((mb, method, time + delay, ++invokeSeq));
+
+        internal static void StopCoroutines(MonoBehaviour mb)
+        {
+            foreach (var co in coroutines.Where(r => r.owner == mb)) co.done = true;
+        }
 
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {

@@ -56,19 +56,19 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : default;
         }
 
-        /// <summary>Active objects only, this one included, depth first.</summary>
-        public T[] GetComponentsInChildren<T>()
+        /// <summary>Active objects only unless includeInactive, this one included, depth first.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
-            Collect(this, found);
+            Collect(this, found, includeInactive);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> found)
+        static void Collect<T>(GameObject go, List<T> found, bool includeInactive)
         {
-            if (!go.activeInHierarchy) return;
+            if (!includeInactive && !go.activeInHierarchy) return;
             found.AddRange(go.components.OfType<T>());
-            foreach (var child in go.transform.children.ToArray()) Collect(child.owner, found);
+            foreach (var child in go.transform.children.ToArray()) Collect(child.owner, found, includeInactive);
         }
 
         /// <summary>Calls the named method, of any visibility, on every script of this object.</summary>

@@ -34,6 +34,14 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        /// <summary>Degrees from one direction to the other, signed by which way they turn about axis.</summary>
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
+        {
+            Vector3 cross = Cross(from, to);
+            float dot = from.x * to.x + from.y * to.y + from.z * to.z;
+            float angle = (float)Math.Atan2(cross.magnitude, dot) * Mathf.Rad2Deg;
+            return cross.x * axis.x + cross.y * axis.y + cross.z * axis.z < 0 ? -angle : angle;
+        }
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
@@ -174,6 +182,7 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);

@@ -47,7 +47,7 @@ namespace UnityEngine
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
@@ -70,6 +70,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
     }

@@ -21,6 +21,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>The host runs the game as a development build, where its test keys work; only tests set a shipped build.</summary>
+        public static bool isDebugBuild { get; set; } = true;
         public static void Log(object message) => Console.Error.WriteLine(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
     }
