@@ -6,6 +6,27 @@ using Xunit;
 
 public class LooksTests : GameTest
 {
+    /// <summary>A missile held just behind the plane charges fever; then the spawner stops.</summary>
+    static void HoldForFever(GameObject held)
+    {
+        while (!Plane.isCurrentSuper)
+        {
+            held.transform.position = Plane.transform.position - Plane.transform.forward * 5;
+            Host.Step();
+        }
+        TipsManager.Instance.MissilManager.creatTime = 1000;
+    }
+
+    /// <summary>Whole seconds pass with the plane shielded from stray missiles.</summary>
+    static void WaitShielded(int seconds)
+    {
+        for (int second = 0; second < seconds; second++)
+        {
+            Plane.isGod = true;
+            Wait(1);
+        }
+    }
+
     [Fact]
     public void TheSelectedBackgroundSetsFogFilterAndBackdrop()
     {
@@ -33,13 +54,7 @@ public class LooksTests : GameTest
         StartRun();
         Assert.Equal(1, BloomEffect.Instance.bloomFactor);
         WaitUntil(() => GameManager.Instance.missileList.Count == 1, 3);
-        GameObject held = GameManager.Instance.missileList[0];
-        while (!Plane.isCurrentSuper)
-        {
-            held.transform.position = Plane.transform.position - Plane.transform.forward * 5;
-            Host.Step();
-        }
-        TipsManager.Instance.MissilManager.creatTime = 1000;
+        HoldForFever(GameManager.Instance.missileList[0]);
         Host.Step();
         Assert.Equal(1.2f, BloomEffect.Instance.bloomFactor);
         Assert.Equal(3, BloomEffect.Instance.downSample);
@@ -50,11 +65,7 @@ public class LooksTests : GameTest
         Assert.Equal(BG_FXColor.Instance.OnFogColor01, RenderSettings.fogColor);
 
         // The glow lasts 10 s of the effect's clock plus the fever's 6 s, then blinks out.
-        for (int second = 0; second < 17; second++)
-        {
-            Plane.isGod = true;
-            Wait(1);
-        }
+        WaitShielded(17);
         Assert.Equal(1, BloomEffect.Instance.bloomFactor);
         Wait(3.5f);
         Assert.Equal(Plane.ModeColr, plane.GetColor("_MainColor"));
@@ -68,19 +79,9 @@ public class LooksTests : GameTest
         for (int fever = 0; fever < 2; fever++)
         {
             GameManager.Instance.AddMissile(Plane.transform.position + new Vector3(30, 0, 0));
-            GameObject held = GameManager.Instance.missileList.Last();
-            while (!Plane.isCurrentSuper)
-            {
-                held.transform.position = Plane.transform.position - Plane.transform.forward * 5;
-                Host.Step();
-            }
-            TipsManager.Instance.MissilManager.creatTime = 1000;
+            HoldForFever(GameManager.Instance.missileList.Last());
             // The first fever's glow would end 16 s after it began; the second begins at about 13 s.
-            for (int second = 0; second < 12; second++)
-            {
-                Plane.isGod = true;
-                Wait(1);
-            }
+            WaitShielded(12);
         }
         Assert.Equal(1.2f, BloomEffect.Instance.bloomFactor);
     }
