@@ -2763,13 +2763,14 @@ public class FightUI : MonoBehaviour
     /// </summary>
     public void GetEscapeOverShow()
     {
-        // The effect is switched off and on again so it restarts. Both reward buttons are turned
-        // back on for this task.
+        // The effect is switched off and on again so it restarts. Both reward buttons and Quit are
+        // turned back on for this task; each reward paid turns all three off.
         GetEscapeOverPabel.gameObject.SetActive(true);
         effTaskOver.SetActive(false);
         effTaskOver.SetActive(true);
         GetEscapeAward1.interactable = true;
         GetEscapeAward2.interactable = true;
+        GetEscapeQuit.interactable = true;
     }
 
     /// <summary>
@@ -2782,6 +2783,8 @@ public class FightUI : MonoBehaviour
         effTaskOverAdd1000.SetActive(false);
         effTaskOverAdd1000.SetActive(true);
         GetEscapeAward1.interactable = false;
+        GetEscapeAward2.interactable = false;
+        GetEscapeQuit.interactable = false;
         StartCoroutine(GetEscapeClickBtn(false));
     }
 
@@ -2803,7 +2806,9 @@ public class FightUI : MonoBehaviour
         GameManager.Instance.SaveGold(2000, false);
         effTaskOverAdd2000.SetActive(false);
         effTaskOverAdd2000.SetActive(true);
+        GetEscapeAward1.interactable = false;
         GetEscapeAward2.interactable = false;
+        GetEscapeQuit.interactable = false;
         StartCoroutine(GetEscapeClickBtn(false));
     }
 
@@ -2816,6 +2821,8 @@ public class FightUI : MonoBehaviour
         effTaskOverAdd1000.SetActive(false);
         effTaskOverAdd1000.SetActive(true);
         GetEscapeAward1.interactable = false;
+        GetEscapeAward2.interactable = false;
+        GetEscapeQuit.interactable = false;
         StartCoroutine(GetEscapeClickBtn(false));
     }
 

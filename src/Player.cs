@@ -171,9 +171,9 @@ public class Player : MonoBehaviour
                 if (!isCurrentSuper && isSuperTimer > 0)
                 {
                     isSuperTimer -= Time.deltaTime * 0.8f;
-                    // The drain shows timer / maxSuperTime, a different scale from the charging
-                    // display, so the bar drops when charging stops.
-                    fightUI.UpdateShowSuperBG(isSuperTimer / maxSuperTime);
+                    // The drain shows the same ratio as the charging display, so the bar falls
+                    // from where charging left it.
+                    fightUI.UpdateShowSuperBG(isSuperTimer / Mathf.Abs(maxSuperTime - isSuperTimer));
                 }
                 else
                 {

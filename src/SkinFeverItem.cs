@@ -178,7 +178,7 @@ public class SkinFeverItem : MonoBehaviour
                   }
                   else
                   {
-                      string message = "You have" + GameManager.Gold + "gold coins," + (date.money - GameManager.Gold) + "gold coins, and 200 gold coins";
+                      string message = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
                       TipsManager.Instance.FightUI.tipVidoPanel(message);
                   }
               }
@@ -187,8 +187,9 @@ public class SkinFeverItem : MonoBehaviour
       }
       /// <summary>
       /// goldNum is compared with the price of task-gated items (ID up to 4) and gold with priced
-      /// ones. ferverTipShow raises the marker only while the item is locked, and the New image
-      /// then mirrors date.IsTip, which shows that change only when date is the shared record.
+      /// ones. ferverTipShow raises the marker (and for priced ones clears it while gold falls
+      /// short) only while the item is locked, and the New image then mirrors date.IsTip, which
+      /// shows that change only when date is the shared record.
       /// </summary>
       public void GameGold(int goldNum, int gold)
       {
@@ -210,6 +211,10 @@ public class SkinFeverItem : MonoBehaviour
               if (gold >= date.money)
               {
                   SkinManager.Instance.ferverTipShow(ID, true, true);
+              }
+              else
+              {
+                  SkinManager.Instance.ferverTipShow(ID, false, true);
               }
               if (date.IsTip)
               {

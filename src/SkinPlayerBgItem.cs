@@ -66,6 +66,10 @@ public class SkinPlayerBgItem : MonoBehaviour
 			{
 				SkinManager.Instance.bgTipShow(ID, true, true);
 			}
+			else
+			{
+				SkinManager.Instance.bgTipShow(ID, false, true);
+			}
 			if (date.IsTip)
 			{
 				FightUI._skinType = SkinType;
@@ -208,7 +212,7 @@ public class SkinPlayerBgItem : MonoBehaviour
                   }
                   else
                   {
-                      string message = "You have" + GameManager.Gold + "gold coins," + (date.money - GameManager.Gold) + "gold coins, and 200 gold coins";
+                      string message = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
                       TipsManager.Instance.FightUI.tipVidoPanel(message);
                   }
               }

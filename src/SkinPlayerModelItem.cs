@@ -147,7 +147,7 @@ public class SkinPlayerModelItem : MonoBehaviour
             }
             else
             {
-                var tip = "You have" + GameManager.Gold + "gold coins," + (date.money - GameManager.Gold) + "gold coins, and 200 gold coins";
+                var tip = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
                 TipsManager.Instance.FightUI.tipVidoPanel(tip);
             }
            

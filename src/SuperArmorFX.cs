@@ -50,10 +50,12 @@ public class SuperArmorFX : MonoBehaviour{
 
 	void Update () {
         
-	    // Game over cancels any pending normal-colour fade, so colours freeze where they are.
+	    // Game over cancels any pending normal-colour fade, so colours freeze where they are and
+	    // the next fade starts again from 0.8.
 	    if(GameManager.PlayState == PlayState.Over && isDoColor)
         {
             isDoColor = false;
+            timer = 0.8f;
         }
 
      
@@ -133,6 +135,7 @@ public class SuperArmorFX : MonoBehaviour{
     public void OFFisDoColor()
     {
         isDoColor = false;
+        timer = 0.8f;
     }
 
     /// <summary>

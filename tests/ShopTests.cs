@@ -78,7 +78,7 @@ public class ShopTests : GameTest
         OpenShop();
         Unlock(Planes + "Plane_2");
         Assert.True(Shown("Canvas/Skin/Popup_3"));
-        Assert.Equal("You have1000gold coins,111gold coins, and 200 gold coins", TextAt("Canvas/Skin/Popup_3/Bg/tipText"));
+        Assert.Equal("You have 1000 gold coins, 111 short; watch a video for 200 gold coins", TextAt("Canvas/Skin/Popup_3/Bg/tipText"));
         Assert.Equal(1000, GameManager.Gold);
         Assert.True(Shown(Planes + "Plane_2/Locked"));
     }
