@@ -54,8 +54,7 @@ public class SuperArmorFX : MonoBehaviour{
 	    // the next fade starts again from 0.8.
 	    if(GameManager.PlayState == PlayState.Over && isDoColor)
         {
-            isDoColor = false;
-            timer = 0.8f;
+            OFFisDoColor();
         }
 
      
