@@ -165,7 +165,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 底部显示的玩家飞行分数
     /// </summary>
-    private Text currentSocre;
+    private Text currentScore;
 
     /// <summary>
     /// 玩家最高飞行分数
@@ -215,7 +215,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 开始菜单面板上的菜单
     /// </summary>
-    private Button startGamePanelMeunBtn;
+    private Button startGamePanelMenuBtn;
 
     /// <summary>
     /// 开始菜单面板上的皮肤
@@ -536,7 +536,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 皮肤锁定面板上  物品图标
     /// </summary>
-    private Image skinLockeIconShow;
+    private Image skinLockedIconShow;
 
     /// <summary>
     /// 皮肤锁定面板上显示的金币
@@ -571,7 +571,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 游戏结束时任务完成的面板
     /// </summary>
-    private Transform GetEscapeOverPabel;
+    private Transform GetEscapeOverPanel;
 
     /// <summary>
     /// 任务完成特效
@@ -667,7 +667,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 当前广告面板
     /// </summary>
-    private GameObject videGame;
+    private GameObject videoGame;
 
     /// <summary>
     /// 快捷方式按钮
@@ -707,7 +707,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 看广告获得3000金币
     /// </summary>
-    private Button lookAnggakanguadvertis;
+    private Button topUpVideoButton;
 
     /// <summary>
     /// 买3000金币
@@ -856,7 +856,7 @@ public class FightUI : MonoBehaviour
         superCountShow = transform.Find("superBG/SuperCount").GetComponent<Text>();
         loading = transform.Find("Loding").gameObject;
         playBtn = loading.transform.Find("Play").GetComponent<Button>();
-        startGamePanelMeunBtn = loading.transform.Find("Set/Set").GetComponent<Button>();
+        startGamePanelMenuBtn = loading.transform.Find("Set/Set").GetComponent<Button>();
         startGamePanelSkinBtn = loading.transform.Find("Aircraft").GetComponent<Button>();
         startGamePanelHelpBtn = loading.transform.Find("Set/Help").GetComponent<Button>();
         startGamePanelAudioBtn = loading.transform.Find("Set/Audio").GetComponent<Button>();
@@ -880,18 +880,18 @@ public class FightUI : MonoBehaviour
         endGamePanelShakeBtn = gameOverPanle.transform.Find("Set/Shake").GetComponent<Button>();
         endGamePanelShakeShow = endGamePanelShakeBtn.gameObject.GetComponent<Image>();
         scoreAnim = gameOverPanle.transform.Find("BG_3").GetComponent<DOTweenAnimation>();
-        currentSocre = gameOverPanle.transform.Find("Grade").GetComponent<Text>();
+        currentScore = gameOverPanle.transform.Find("Grade").GetComponent<Text>();
         baseScore = gameOverPanle.transform.Find("Best/Score").GetComponent<Text>();
         baseScoreShow = gameOverPanle.transform.Find("Best/Crown").gameObject;
         waitPanleShow = gameOverPanle.transform.Find("waitPanle").gameObject;
         ChannelPanel = gameOverPanle.transform.Find("Channel").gameObject;
         missionTipGame = gameOverPanle.transform.Find("Mission").gameObject;
         eff_jinBiGame = missionTipGame.transform.Find("Eff_JinBi").gameObject;
-        videGame = gameOverPanle.transform.Find("Video").gameObject;
+        videoGame = gameOverPanle.transform.Find("Video").gameObject;
         collectGame = gameOverPanle.transform.Find("collect").gameObject;
         QuickAccessButton = gameOverPanle.transform.Find("Channel/Image").GetComponent<Button>();
         pauseTimeGameBtn = transform.Find("PauseBtn").GetComponent<Button>();
-        videoButton = videGame.transform.Find("Image").GetComponent<Button>();
+        videoButton = videoGame.transform.Find("Image").GetComponent<Button>();
         overRosButton = gameOverPanle.transform.Find("Set/ros").GetComponent<Button>();
         overRosButton.onClick.AddListener(() =>
                                           {
@@ -938,7 +938,7 @@ public class FightUI : MonoBehaviour
         PopupTipGame = skinPanle.transform.Find("Popup_1").gameObject;
         skinLockedPanle = skinPanle.transform.Find("Popup").gameObject;
         propUpAnim = skinLockedPanle.transform.Find("Bg").GetComponent<DOTweenAnimation>();
-        skinLockeIconShow = skinLockedPanle.transform.Find("Bg/Prop").GetComponent<Image>();
+        skinLockedIconShow = skinLockedPanle.transform.Find("Bg/Prop").GetComponent<Image>();
         skinLockedGoldShow = skinLockedPanle.transform.Find("Bg/Buy/GoldCount").GetComponent<Text>();
         skinLockedBuyBtn = skinLockedPanle.transform.Find("Bg/Buy").GetComponent<Button>();
         exitVideoButton = SkinVideoGame.transform.Find("Bg/Exit").GetComponent<Button>();
@@ -951,13 +951,13 @@ public class FightUI : MonoBehaviour
                                                           .DORestart(true);
                                              });
 
-        GetEscapeOverPabel = transform.Find("TaksPopup");
-        effTaskOver = GetEscapeOverPabel.Find("Eff_RenWuWanCheng").gameObject;
-        effTaskOverAdd1000 = GetEscapeOverPabel.Find("Eff_1000Jingbi").gameObject;
-        effTaskOverAdd2000 = GetEscapeOverPabel.Find("Eff_2000Jingbi").gameObject;
-        GetEscapeAward1 = GetEscapeOverPabel.Find("Image/Award_1").GetComponent<Button>();
-        GetEscapeAward2 = GetEscapeOverPabel.Find("Image/Award_2").GetComponent<Button>();
-        GetEscapeQuit = GetEscapeOverPabel.Find("Quit").GetComponent<Button>();
+        GetEscapeOverPanel = transform.Find("TaksPopup");
+        effTaskOver = GetEscapeOverPanel.Find("Eff_RenWuWanCheng").gameObject;
+        effTaskOverAdd1000 = GetEscapeOverPanel.Find("Eff_1000Jingbi").gameObject;
+        effTaskOverAdd2000 = GetEscapeOverPanel.Find("Eff_2000Jingbi").gameObject;
+        GetEscapeAward1 = GetEscapeOverPanel.Find("Image/Award_1").GetComponent<Button>();
+        GetEscapeAward2 = GetEscapeOverPanel.Find("Image/Award_2").GetComponent<Button>();
+        GetEscapeQuit = GetEscapeOverPanel.Find("Quit").GetComponent<Button>();
         ExitPanle = transform.Find("ExitPanle").gameObject;
         exitBtn = ExitPanle.transform.Find("BG/Yes").GetComponent<Button>();
         SignIn_game = transform.Find("SignIn").gameObject;
@@ -965,14 +965,14 @@ public class FightUI : MonoBehaviour
 
         topUpGame = transform.Find("TopUp").gameObject;
         ADSButton = topUpGame.transform.Find("Bg/ADS").GetComponent<Button>();
-        lookAnggakanguadvertis = topUpGame.transform.Find("Bg/Video").GetComponent<Button>();
+        topUpVideoButton = topUpGame.transform.Find("Bg/Video").GetComponent<Button>();
         RechargeButtonOne = topUpGame.transform.Find("Bg/TopUp_1/Image (1)").GetComponent<Button>();
         RechargeButtonTwo = topUpGame.transform.Find("Bg/TopUp_2/Image (1)").GetComponent<Button>();
         topUpExitButton = topUpGame.transform.Find("Bg/Exit").GetComponent<Button>();
         topUpExitButton.onClick.AddListener(() =>
                                             {
                                                 topUpGame.transform.Find("Bg").GetComponent<DOTweenAnimation>().DOPlayBackwards();
-                                                StartCoroutine(popupPanelFlase(topUpGame, 0.3f));
+                                                StartCoroutine(popupPanelFalse(topUpGame, 0.3f));
                                             });
 
         /**
@@ -992,7 +992,7 @@ public class FightUI : MonoBehaviour
         EndBtn.onClick.AddListener(OnClickEndBtn);
         startGamePanelAudioBtn.onClick.AddListener(OnClickAudioBtn);
         endGamePanelAudioBtn.onClick.AddListener(OnClickAudioBtn);
-        startGamePanelMeunBtn.onClick.AddListener(OnClickLoadManeBtn);
+        startGamePanelMenuBtn.onClick.AddListener(OnClickLoadMenuBtn);
         startGamePanelSkinBtn.onClick.AddListener(OnClickLoadSkinBtn);
         startGamePanelHelpBtn.onClick.AddListener(OnClickLoadHelpBtn);
         startGamePanelShakeBtn.onClick.AddListener(OnClickShakeBtn);
@@ -1001,11 +1001,11 @@ public class FightUI : MonoBehaviour
         skinVideoButton.onClick.AddListener(lookVideoButtonOnclick);
         pauseTimeGameBtn.onClick.AddListener(OnClickPauseTimeGameBtn);
         playTimeGameBtn.onClick.AddListener(OnClickPlayTimeGameBtn);
-        sceneShotBG.onClick.AddListener(OnClcikSceneShotBG);
+        sceneShotBG.onClick.AddListener(OnClickSceneShotBG);
         ShareBG.onClick.AddListener(OnClickSharePanleBtn);
         LeftBtn.onClick.AddListener(OnClickLeftBtn);
-        RightBtn.onClick.AddListener(OnClcikRightBtn);
-        GuidanceExitBtn.onClick.AddListener(OnClcikGuidanceExitBtn);
+        RightBtn.onClick.AddListener(OnClickRightBtn);
+        GuidanceExitBtn.onClick.AddListener(OnClickGuidanceExitBtn);
         skinExitBtn.onClick.AddListener(OnClickSkinExit);
         skinLockedBuyBtn.onClick.AddListener(OnClickLockedBuyBtn);
         GetEscapeAward1.onClick.AddListener(GetEscapeAward1Btn);
@@ -1018,18 +1018,18 @@ public class FightUI : MonoBehaviour
         readSignButton.onClick.AddListener(SignOverShow);
         QuickAccessButton.onClick.AddListener(QuickAccessButtonOnclick);
         ADSButton.onClick.AddListener(cleanBanner);
-        lookAnggakanguadvertis.onClick.AddListener(VideoButtonOnclick);
+        topUpVideoButton.onClick.AddListener(VideoButtonOnclick);
         RechargeButtonOne.onClick.AddListener(RechargeButtonOneOnclick);
         RechargeButtonTwo.onClick.AddListener(RechargeButtonTwoOnclick);
         loginButton.onClick.AddListener(loginButtonOnclick);
         exitButton.onClick.AddListener(() =>
                                        {
-                                           StartCoroutine(popupPanelFlase(PopupTipGame, 0.2f));
+                                           StartCoroutine(popupPanelFalse(PopupTipGame, 0.2f));
                                        });
 
         exitVideoButton.onClick.AddListener(() =>
                                             {
-                                                StartCoroutine(popupPanelFlase(SkinVideoGame, 0.2f));
+                                                StartCoroutine(popupPanelFalse(SkinVideoGame, 0.2f));
                                             });
 
         #region loadPanle
@@ -1342,7 +1342,7 @@ public class FightUI : MonoBehaviour
 
     public void gameGetEscapeOverPabelFlase()
     {
-        GetEscapeOverPabel.gameObject.SetActive(false);
+        GetEscapeOverPanel.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -1359,7 +1359,7 @@ public class FightUI : MonoBehaviour
     /// <param name="game"></param>
     /// <param name="time"></param>
     /// <returns></returns>
-    public IEnumerator popupPanelFlase(GameObject game, float time = 0.2f)
+    public IEnumerator popupPanelFalse(GameObject game, float time = 0.2f)
     {
         yield return new WaitForSeconds(time);
         game.SetActive(false);
@@ -1568,7 +1568,7 @@ public class FightUI : MonoBehaviour
     /// </summary>
     public void SetDead(int topSocre, bool isTop = false)
     {
-        currentSocre.text = GameManager.PlayScore + string.Empty;
+        currentScore.text = GameManager.PlayScore + string.Empty;
         baseScore.text = topSocre + string.Empty;
         baseScoreShow.SetActive(isTop);
 
@@ -1796,7 +1796,7 @@ public class FightUI : MonoBehaviour
         StartCoroutine(ShowBtn(loading.transform.Find("Play").gameObject));
         StartCoroutine(ShowBtn(gameOverPanle.transform.Find("Play").gameObject));
         StartCoroutine(playBtnOnclick());
-        videGame.GetComponent<DOTweenAnimation>().DOPlayBackwards();
+        videoGame.GetComponent<DOTweenAnimation>().DOPlayBackwards();
         // The play-time counter for the interstitial timer in endPanelShow starts here.
         IsChaYe = true;
     }
@@ -1821,7 +1821,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 开始游戏也点击菜单
     /// </summary>
-    private void OnClickLoadManeBtn()
+    private void OnClickLoadMenuBtn()
     {
         StartCoroutine(ShowBtn(loading.transform.Find("Set/Set").gameObject));
     }
@@ -1834,7 +1834,7 @@ public class FightUI : MonoBehaviour
         StartCoroutine(ShowBtn(startGamePanelSkinBtn.gameObject));
         StartCoroutine(ShowBtn(shopButton.gameObject));
         StartCoroutine(shopButtonOnclick());
-        videGame.GetComponent<DOTweenAnimation>().DOPlayBackwards();
+        videoGame.GetComponent<DOTweenAnimation>().DOPlayBackwards();
     }
 
     public IEnumerator shopButtonOnclick()
@@ -1963,7 +1963,7 @@ public class FightUI : MonoBehaviour
     {
         GameManager.Instance.SaveGold(200, true);
         SkinVideoGame.SetActive(false);
-        videGame.SetActive(false);
+        videoGame.SetActive(false);
     }
 
     public void tipVidoPanel(string tip)
@@ -1996,7 +1996,7 @@ public class FightUI : MonoBehaviour
             missionTipGame.GetComponent<DOTweenAnimation>().DORestart(true);
             ChannelPanel.SetActive(false);
             collectGame.SetActive(false);
-            videGame.SetActive(false);
+            videoGame.SetActive(false);
             // A task or shortcut screen restarts the collect rotation.
             PlayerPrefs.SetInt("collectZiMu", 0);
         }
@@ -2010,7 +2010,7 @@ public class FightUI : MonoBehaviour
                 ChannelPanel.SetActive(true);
                 ChannelPanel.GetComponent<DOTweenAnimation>().DORestart(true);
                 collectGame.SetActive(false);
-                videGame.SetActive(false);
+                videoGame.SetActive(false);
                 missionTipGame.SetActive(false);
                 PlayerPrefs.SetInt("collectZiMu", 0);
                 
@@ -2034,15 +2034,15 @@ public class FightUI : MonoBehaviour
                     {
                         ChannelPanel.SetActive(false);
                         collectGame.SetActive(false);
-                        videGame.SetActive(true);
+                        videoGame.SetActive(true);
                         missionTipGame.SetActive(false);
-                        videGame.GetComponent<DOTweenAnimation>().DORestart(true);
+                        videoGame.GetComponent<DOTweenAnimation>().DORestart(true);
                     }
                     else
                     {
                         ChannelPanel.SetActive(false);
                         collectGame.SetActive(true);
-                        videGame.SetActive(false);
+                        videoGame.SetActive(false);
                         missionTipGame.SetActive(false);
                         collectGame.GetComponent<DOTweenAnimation>().DORestart(true);
                     }
@@ -2051,7 +2051,7 @@ public class FightUI : MonoBehaviour
                 {
                     ChannelPanel.SetActive(false);
                     collectGame.SetActive(true);
-                    videGame.SetActive(false);
+                    videoGame.SetActive(false);
                     missionTipGame.SetActive(false);
                     collectGame.GetComponent<DOTweenAnimation>().DORestart(true);
                     if (count > 6)
@@ -2319,7 +2319,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 截屏的点击回调  改为点击立马分享
     /// </summary>
-    private void OnClcikSceneShotBG()
+    private void OnClickSceneShotBG()
     {
         SuperArmorFX.Instance.OFFoverFX();
         // Tapping the screenshot goes straight to the share flow, which uses text in the current
@@ -2395,7 +2395,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 右按钮
     /// </summary>
-    private void OnClcikRightBtn()
+    private void OnClickRightBtn()
     {
         StartCoroutine(ShowBtn(Guidance.transform.Find("Right").gameObject));
         UpdateGuiDanceShow(ShowCount++);
@@ -2404,7 +2404,7 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 退出回调
     /// </summary>
-    private void OnClcikGuidanceExitBtn()
+    private void OnClickGuidanceExitBtn()
     {
         StartCoroutine(ShowBtn(Guidance.transform.Find("Exit").gameObject));
         // Finishing the guide marks the game as no longer new, both for this launch and in saved
@@ -2765,7 +2765,7 @@ public class FightUI : MonoBehaviour
     {
         // The effect is switched off and on again so it restarts. Both reward buttons and Quit are
         // turned back on for this task; each reward paid turns all three off.
-        GetEscapeOverPabel.gameObject.SetActive(true);
+        GetEscapeOverPanel.gameObject.SetActive(true);
         effTaskOver.SetActive(false);
         effTaskOver.SetActive(true);
         GetEscapeAward1.interactable = true;
@@ -2833,11 +2833,11 @@ public class FightUI : MonoBehaviour
     {
         if (isOnce)
         {
-            GetEscapeOverPabel.gameObject.SetActive(false);
+            GetEscapeOverPanel.gameObject.SetActive(false);
         }
 
         yield return new WaitForSeconds(1.5f);
-        GetEscapeOverPabel.gameObject.SetActive(false);
+        GetEscapeOverPanel.gameObject.SetActive(false);
     }
 
     /// <summary>
