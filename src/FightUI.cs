@@ -1186,9 +1186,9 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 金币飞行
     /// </summary>
-    public void FlyCoinFunc(Transform targetTransform, Vector3 v3)
+    public void FlyCoinFunc(Transform targetTransform, Vector3 startPosition)
     {
-        Tweenr.transform.position = v3;
+        Tweenr.transform.position = startPosition;
         StartCoroutine(FlyCoin(targetTransform));
     }
 
@@ -1365,22 +1365,22 @@ public class FightUI : MonoBehaviour
         game.SetActive(false);
     }
 
-    public void TaskSkinTip(string type, string tip, bool b = true)
+    public void TaskSkinTip(string numText, string tip, bool isTaskCount = true)
     {
         PopupTipGame.SetActive(true);
         PopupTipGame.transform.Find("Bg").GetComponent<DOTweenAnimation>().DORestart(true);
-        if (b)
+        if (isTaskCount)
         {
             PopupTipGame.transform.Find("Bg/wancheng").gameObject.SetActive(true);
             PopupTipGame.transform.Find("Bg/renwu").gameObject.SetActive(true);
             // The task count is always shown out of 100.
-            PopupTipGame.transform.Find("Bg/numText").GetComponent<Text>().text = type + "/" + 100;
+            PopupTipGame.transform.Find("Bg/numText").GetComponent<Text>().text = numText + "/" + 100;
         }
         else
         {
             PopupTipGame.transform.Find("Bg/wancheng").gameObject.SetActive(false);
             PopupTipGame.transform.Find("Bg/renwu").gameObject.SetActive(false);
-            PopupTipGame.transform.Find("Bg/numText").GetComponent<Text>().text = type;
+            PopupTipGame.transform.Find("Bg/numText").GetComponent<Text>().text = numText;
         }
         PopupTipGame.transform.Find("Bg/tipText").GetComponent<Text>().text = tip;
     }
@@ -1566,10 +1566,10 @@ public class FightUI : MonoBehaviour
     /// 设置重生面板
     /// 飞机死亡时执行
     /// </summary>
-    public void SetDead(int topSocre, bool isTop = false)
+    public void SetDead(int topScore, bool isTop = false)
     {
         currentScore.text = GameManager.PlayScore + string.Empty;
-        baseScore.text = topSocre + string.Empty;
+        baseScore.text = topScore + string.Empty;
         baseScoreShow.SetActive(isTop);
 
         sceneShotBGNewScore.SetActive(isTop);
@@ -2286,22 +2286,22 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 设置加载界面
     /// </summary>
-    /// <param name="text"></param>
-    private void SetLoadShow(float text)
+    /// <param name="percent"></param>
+    private void SetLoadShow(float percent)
     {
         // The percent is cut down, not rounded: 55.7 shows as "55%" and fills the bar to 0.557.
-        LoadShow.text = (int)text + "%";
-        loadProgress.fillAmount = (text / 100);
+        LoadShow.text = (int)percent + "%";
+        loadProgress.fillAmount = (percent / 100);
     }
 
     /// <summary>
     /// 设置截屏图
     /// </summary>
-    /// <param name="sceneShotBG"></param>
-    public void SetSceneShow(Texture sceneShotBG)
+    /// <param name="sceneShotTexture"></param>
+    public void SetSceneShow(Texture sceneShotTexture)
     {
-        sceneShot.texture = sceneShotBG;
-        sharePanleSceneShot.texture = sceneShotBG;
+        sceneShot.texture = sceneShotTexture;
+        sharePanleSceneShot.texture = sceneShotTexture;
 
         SetSceneActive(true);
     }
@@ -2843,10 +2843,10 @@ public class FightUI : MonoBehaviour
     /// <summary>
     /// 充值购买恢复按钮
     /// </summary>
-    /// <param name="b"></param>
-    public void FightUITaskShow(bool b)
+    /// <param name="isShow"></param>
+    public void FightUITaskShow(bool isShow)
     {
-        TaskUI.taskBuyShow(b);
+        TaskUI.taskBuyShow(isShow);
     }
 
     /// <summary>
