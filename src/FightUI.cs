@@ -1724,8 +1724,7 @@ public class FightUI : MonoBehaviour
         TaskManager.Instance.currentBuyPlaneCount = 0;
         for (int i = 0; i < SkinManager.Instance.usePlane.usePlaneDateList.Count; i++)
         {
-            PlaneDate tempPlaneDate = SkinManager.Instance.usePlane.usePlaneDateList[i];
-            if (!tempPlaneDate.IsLocked)
+            if (!SkinManager.Instance.usePlane.usePlaneDateList[i].IsLocked)
                 TaskManager.Instance.currentBuyPlaneCount++;
         }
     }
@@ -1813,8 +1812,7 @@ public class FightUI : MonoBehaviour
         SetPlayTimeBtn(true, false);
         TipsManager.Instance.MainCamera.StartGameCameraSize();
         // The "count" key keeps a running total of started runs across launches.
-        int gameNum = PlayerPrefs.GetInt("count") + 1;
-        PlayerPrefs.SetInt("count", gameNum);
+        PlayerPrefs.SetInt("count", PlayerPrefs.GetInt("count") + 1);
         GetComponent<AudioSource>().Pause();
     }
 
@@ -2326,10 +2324,8 @@ public class FightUI : MonoBehaviour
         // language.
         SharePanle.gameObject.SetActive(true);
         SetSceneActive(false);
-        string path = Application.persistentDataPath + "/lastss.jpg";
-        Debug.Log(path);
-        Uri uriPath = new Uri("https://images.example/uploads/logo.png");
-        Debug.Log(uriPath.LocalPath);
+        Debug.Log(Application.persistentDataPath + "/lastss.jpg");
+        Debug.Log(new Uri("https://images.example/uploads/logo.png").LocalPath);
 
         Uri uri = new Uri("https://images.example/uploads/logo.png");
         if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
