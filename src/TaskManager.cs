@@ -26,7 +26,7 @@ public class TaskManager
     public UseTaskInfo useTaskInfo = new UseTaskInfo();
     int currentTaskID;//当前的任务id
 
-    TaskInfo currenTaskInfo;//当前任务信息
+    TaskInfo currentTaskInfo;//当前任务信息
     public GameTaskType _GameTaskType;
     public TaskType _TaskType;
 
@@ -44,7 +44,7 @@ public class TaskManager
     /// </summary>
     int SkipCount = 1;//跳过的次数
 
-    string taskMangeerKey = "taskMangeerKey";
+    string taskManagerKey = "taskMangeerKey";
 
     #endregion
     #region 动态设置每局的任务
@@ -67,7 +67,7 @@ public class TaskManager
     /// </summary>
     public TaskManager()
     {
-        SetTaskInof();
+        SetTaskInfo();
 
         if (!PlayerPrefs.HasKey("TaskID0"))
         {
@@ -117,16 +117,16 @@ public class TaskManager
     {
         // currentTaskID indexes the list directly; it throws if the saved index is not below the
         // list's count.
-        currenTaskInfo = useTaskInfo.useTaskInfoList[currentTaskID];
-        _GameTaskType = currenTaskInfo.Type;
-        _TaskType = currenTaskInfo.taskType;
+        currentTaskInfo = useTaskInfo.useTaskInfoList[currentTaskID];
+        _GameTaskType = currentTaskInfo.Type;
+        _TaskType = currentTaskInfo.taskType;
         UpdateCurrentTask();
     }
 
     public void taskStart()
     {
         // Seeds the bar's resting fill from saved progress, e.g. 2 of 5 rounds gives 0.4.
-        TaskUI.lastFillAmount_float = (float)currentGameCount / (float)currenTaskInfo.GameCount;
+        TaskUI.lastFillAmount_float = (float)currentGameCount / currentTaskInfo.GameCount;
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class TaskManager
 
         // Saves the whole mission list as JSON every time the current mission changes.
         saveTask();
-        TipsManager.Instance.FightUI.UpdateProgressTaskShow(currentGameCount, currenTaskInfo.GameCount, currentTaskID, (int)(Mathf.Pow(2, SkipCount) * 100));
+        TipsManager.Instance.FightUI.UpdateProgressTaskShow(currentGameCount, currentTaskInfo.GameCount, currentTaskID, (int)(Mathf.Pow(2, SkipCount) * 100));
     }
 
     /// <summary>
@@ -149,11 +149,11 @@ public class TaskManager
 
         if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
         {
-            TipsManager.Instance.FightUI.UpdateTaskShow(currenTaskInfo.ChinaTip);
+            TipsManager.Instance.FightUI.UpdateTaskShow(currentTaskInfo.ChinaTip);
         }
         else
         {
-            TipsManager.Instance.FightUI.UpdateTaskShow(currenTaskInfo.EnglishTip);
+            TipsManager.Instance.FightUI.UpdateTaskShow(currentTaskInfo.EnglishTip);
         }
     }
     #endregion
@@ -164,9 +164,9 @@ public class TaskManager
     /// </summary>
     void ScoreToGet()
     {
-        if (currenTaskInfo.Type == GameTaskType.DoubleCount)
+        if (currentTaskInfo.Type == GameTaskType.DoubleCount)
         {
-            if (GameManager.PlayScore >= currenTaskInfo.MinCount)
+            if (GameManager.PlayScore >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
@@ -176,7 +176,7 @@ public class TaskManager
                 skipButtonShow();
             }
         }
-        else if (currenTaskInfo.Type == GameTaskType.AddCount)
+        else if (currentTaskInfo.Type == GameTaskType.AddCount)
         {
             int SumOfScores = 0;
             ScoreList.Add(GameManager.PlayScore);
@@ -184,7 +184,7 @@ public class TaskManager
             {
                 SumOfScores += ScoreList[i];
             }
-            if (SumOfScores >= currenTaskInfo.MinCount)
+            if (SumOfScores >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
@@ -192,7 +192,7 @@ public class TaskManager
 
         }
         //总共达到的飞机数量
-        else if (currenTaskInfo.Type == GameTaskType.InTotal)
+        else if (currentTaskInfo.Type == GameTaskType.InTotal)
         {
             int SumOfScores = 0;
             ScoreList.Add(GameManager.PlayScore);
@@ -201,9 +201,9 @@ public class TaskManager
             // score drops, so progress shows one short until the windowed sum reaches MinCount,
             // which then jumps it to GameCount. E.g. GameCount 3: at most the last 2 scores are
             // summed.
-            if (ScoreList.Count > currenTaskInfo.GameCount - 1)
+            if (ScoreList.Count > currentTaskInfo.GameCount - 1)
             {
-                currentGameCount = currenTaskInfo.GameCount - 1;
+                currentGameCount = currentTaskInfo.GameCount - 1;
                 ScoreList.RemoveAt(0);
                 skipButtonShow();
             }
@@ -211,9 +211,9 @@ public class TaskManager
             {
                 SumOfScores += ScoreList[i];
             }
-            if (SumOfScores >= currenTaskInfo.MinCount)
+            if (SumOfScores >= currentTaskInfo.MinCount)
             {
-                currentGameCount = currenTaskInfo.GameCount;
+                currentGameCount = currentTaskInfo.GameCount;
             }
         }
     }
@@ -222,9 +222,9 @@ public class TaskManager
     /// </summary>
     void SuperToGet()//无敌
     {
-        if (currenTaskInfo.Type == GameTaskType.DoubleCount)
+        if (currentTaskInfo.Type == GameTaskType.DoubleCount)
         {
-            if (currentSuperCount >= currenTaskInfo.MinCount)
+            if (currentSuperCount >= currentTaskInfo.MinCount)
             {
                 // The invincibility count is zeroed after every DoubleCount check so the next
                 // round starts from nothing.
@@ -238,7 +238,7 @@ public class TaskManager
                 skipButtonShow();
             }
         }
-        else if (currenTaskInfo.Type == GameTaskType.AddCount)
+        else if (currentTaskInfo.Type == GameTaskType.AddCount)
         {
             Debug.Log(currentSuperCount + "ferver数量");
             int SumOfFevers = 0;
@@ -248,7 +248,7 @@ public class TaskManager
                 SumOfFevers += FeverList[i];
             }
             Debug.Log(SumOfFevers + "FeverNum");
-            if (SumOfFevers >= currenTaskInfo.MinCount)
+            if (SumOfFevers >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
@@ -260,11 +260,11 @@ public class TaskManager
     /// <summary>
     /// 导弹
     /// </summary>
-    void FerverToGet()
+    void MissileToGet()
     {
-        if (currenTaskInfo.Type == GameTaskType.DoubleCount)
+        if (currentTaskInfo.Type == GameTaskType.DoubleCount)
         {
-            if (currentMissileCount >= currenTaskInfo.MinCount)
+            if (currentMissileCount >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
@@ -277,7 +277,7 @@ public class TaskManager
                 skipButtonShow();
             }
         }
-        else if (currenTaskInfo.Type == GameTaskType.AddCount)
+        else if (currentTaskInfo.Type == GameTaskType.AddCount)
         {
             int SumOfMissile = 0;
             Missilelist.Add(currentMissileCount);
@@ -285,7 +285,7 @@ public class TaskManager
             {
                 SumOfMissile += Missilelist[i];
             }
-            if (SumOfMissile >= currenTaskInfo.MinCount)
+            if (SumOfMissile >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
@@ -298,9 +298,9 @@ public class TaskManager
     /// </summary>
     void GoleToGet()
     {
-        if (currenTaskInfo.Type == GameTaskType.DoubleCount)
+        if (currentTaskInfo.Type == GameTaskType.DoubleCount)
         {
-            if (currentGoldCount >= currenTaskInfo.MinCount)
+            if (currentGoldCount >= currentTaskInfo.MinCount)
             {
                 currentGoldCount = 0;
                 currentGameCount += 1;
@@ -312,7 +312,7 @@ public class TaskManager
                 skipButtonShow();
             }
         }
-        else if (currenTaskInfo.Type == GameTaskType.AddCount)
+        else if (currentTaskInfo.Type == GameTaskType.AddCount)
         {
             int SumOfGold = 0;
             GoldList.Add(currentGoldCount);
@@ -320,30 +320,30 @@ public class TaskManager
             {
                 SumOfGold += GoldList[i];
             }
-            if (SumOfGold >= currenTaskInfo.MinCount)
+            if (SumOfGold >= currentTaskInfo.MinCount)
             {
                 currentGameCount += 1;
             }
             skipButtonShow();
         }
-        else if (currenTaskInfo.Type == GameTaskType.InTotal)
+        else if (currentTaskInfo.Type == GameTaskType.InTotal)
         {
-            int SumOfScores = 0;
+            int SumOfGold = 0;
             GoldList.Add(currentGoldCount);
             currentGameCount += 1;
-            if (GoldList.Count > currenTaskInfo.GameCount - 1)
+            if (GoldList.Count > currentTaskInfo.GameCount - 1)
             {
-                currentGameCount = currenTaskInfo.GameCount - 1;
+                currentGameCount = currentTaskInfo.GameCount - 1;
                 GoldList.RemoveAt(0);
                 skipButtonShow();
             }
             for (int i = 0; i < GoldList.Count; i++)
             {
-                SumOfScores += GoldList[i];
+                SumOfGold += GoldList[i];
             }
-            if (SumOfScores >= currenTaskInfo.MinCount)
+            if (SumOfGold >= currentTaskInfo.MinCount)
             {
-                currentGameCount = currenTaskInfo.GameCount;
+                currentGameCount = currentTaskInfo.GameCount;
             }
         }
     }
@@ -354,7 +354,7 @@ public class TaskManager
     {
         // Counts a round only once the buy count reaches 2; currentBuyPlaneCount is never reset in
         // this class.
-        if (currenTaskInfo.Type == GameTaskType.BuyPlane)
+        if (currentTaskInfo.Type == GameTaskType.BuyPlane)
         {
             TipsManager.Instance.FightUI.BuyPlane();
             Debug.Log(currentBuyPlaneCount + "currentBuyPlaneCount");
@@ -365,7 +365,7 @@ public class TaskManager
             }
             skipButtonShow();
         }
-        else if(currenTaskInfo.Type == GameTaskType.Count)
+        else if(currentTaskInfo.Type == GameTaskType.Count)
         {
             currentGameCount += 1;
         }
@@ -385,7 +385,7 @@ public class TaskManager
                 CountToGet();
                 break;
             case TaskType.Count:
-                FerverToGet();
+                MissileToGet();
                 break;
             case TaskType.Score:
                 ScoreToGet();
@@ -399,9 +399,9 @@ public class TaskManager
             default:
                 break;
         }
-        TipsManager.Instance.FightUI.UpdateProgressTaskShow(currentGameCount, currenTaskInfo.GameCount
+        TipsManager.Instance.FightUI.UpdateProgressTaskShow(currentGameCount, currentTaskInfo.GameCount
             , currentTaskID, (int)(Mathf.Pow(2, SkipCount) * 100));
-        TipsManager.Instance.FightUI.taskTipShow(currenTaskInfo);
+        TipsManager.Instance.FightUI.taskTipShow(currentTaskInfo);
 
         // The extra mission panel appears only after 10 or more recorded misses or non-final
         // rounds on the current mission.
@@ -425,15 +425,14 @@ public class TaskManager
             PlayerPrefs.SetInt("skipShow", 0);
         }
         taskNumCount = PlayerPrefs.GetInt("skipShow");
-        int num = taskNumCount + 1;
-        PlayerPrefs.SetInt("skipShow", num);
+        PlayerPrefs.SetInt("skipShow", taskNumCount + 1);
     }
     /// <summary>
     /// 是否任务完成，完成则刷新界面直接进入任务完成结束界面
     /// </summary>
     public bool IsTaskShow()
     {
-        if (currentGameCount >= currenTaskInfo.GameCount)
+        if (currentGameCount >= currentTaskInfo.GameCount)
         {
             return true;
         }
@@ -447,7 +446,7 @@ public class TaskManager
         yield return new WaitForSeconds(time);
         PlayerPrefs.SetInt("currentGameCount0", currentGameCount);
 
-        if (currentGameCount >= currenTaskInfo.GameCount)
+        if (currentGameCount >= currentTaskInfo.GameCount)
         {
             OverCurrentTask();
         }
@@ -552,7 +551,7 @@ public class TaskManager
         {
             if (startPanleSkipEff == null)
             {
-                startPanleSkipEff = Object.Instantiate(Resources.Load<GameObject>("Effect/Eff_TiaoGuo_Start")) as GameObject;
+                startPanleSkipEff = Object.Instantiate(Resources.Load<GameObject>("Effect/Eff_TiaoGuo_Start"));
                 startPanleSkipEff.transform.SetParent(TipsManager.Instance.EffCameraTrans);
                 startPanleSkipEff.transform.localPosition = Vector3.zero;
                 startPanleSkipEff.transform.localScale = Vector3.one;
@@ -569,7 +568,7 @@ public class TaskManager
         {
             if (endPanleSkipEff == null)
             {
-                endPanleSkipEff = Object.Instantiate(Resources.Load<GameObject>("Effect/Eff_TiaoGuo_End")) as GameObject;
+                endPanleSkipEff = Object.Instantiate(Resources.Load<GameObject>("Effect/Eff_TiaoGuo_End"));
                 endPanleSkipEff.transform.SetParent(TipsManager.Instance.EffCameraTrans);
                 endPanleSkipEff.transform.localPosition = Vector3.zero;
                 endPanleSkipEff.transform.localScale = Vector3.one;
@@ -591,7 +590,7 @@ public class TaskManager
     /// A duplicate Id in the pooled list makes Dictionary.Add throw. The list is built in
     /// dictionary order, so list index and Id line up only when Ids run 0,1,2… in order.
     /// </summary>
-    private void SetTaskInof()
+    private void SetTaskInfo()
     {
         for (int i = 0; i < Resources.Load<GameObjectPoolList>("GameObjectPool").TaskInfoList.Count; i++)
         {
@@ -600,8 +599,7 @@ public class TaskManager
         }
         for (int i = 0; i < taskInfoDic.Count; i++)
         {
-            KeyValuePair<int, TaskInfo> task = taskInfoDic.ElementAt(i);
-            useTaskInfo.useTaskInfoList.Add(task.Value);
+            useTaskInfo.useTaskInfoList.Add(taskInfoDic.ElementAt(i).Value);
         }
         ReadTask();
     }
@@ -612,12 +610,12 @@ public class TaskManager
 
         if (saveInfo != string.Empty)
         {
-            PlayerPrefs.SetString(taskMangeerKey, saveInfo);
+            PlayerPrefs.SetString(taskManagerKey, saveInfo);
         }
     }
     public void ReadTask()
     {
-        string saveInfo = PlayerPrefs.GetString(taskMangeerKey);
+        string saveInfo = PlayerPrefs.GetString(taskManagerKey);
         // A saved copy replaces the list built from Resources completely, so later edits to the
         // Resources list are not picked up once a save exists.
         if (saveInfo != string.Empty)
