@@ -146,10 +146,10 @@ public class TaskUI : MonoBehaviour
         EndPanle2Describe.text = task;
     }
 
-    public void taskBuyShow(bool b)
+    public void taskBuyShow(bool isShow)
     {
-        EndPanleSkipBtn.gameObject.SetActive(b);
-        EndPanle2SkipBtn.gameObject.SetActive(b);
+        EndPanleSkipBtn.gameObject.SetActive(isShow);
+        EndPanle2SkipBtn.gameObject.SetActive(isShow);
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ public class TaskUI : MonoBehaviour
         this.skipGold = skipGold;
         EndPanleCurrentProgressText.text = currentProgress + "/" + maxProgress;
         EndPanle2CurrentProgressText.text = currentProgress + "/" + maxProgress;
-        thisFillAmount_float = (float)currentProgress / (float)maxProgress;
+        thisFillAmount_float = (float)currentProgress / maxProgress;
         // Overwrites the line above, so the animation always starts from the last resting fill,
         // not the new value.
         thisFillAmount_float = lastFillAmount_float;
@@ -169,7 +169,7 @@ public class TaskUI : MonoBehaviour
         EndPanle2TotalProgress.text = totalProgress + "/100";
         // Progress 0/0 would divide by zero here, giving NaN; GameCount is assumed to be greater
         // than 0.
-        fillAmount_float = (float)currentProgress / (float)maxProgress;
+        fillAmount_float = (float)currentProgress / maxProgress;
         if(LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
         {
             EndPanleSkipGold.text = skipGold + "跳过";
