@@ -110,11 +110,11 @@ public class SignInItem : MonoBehaviour
     }
 
     /// <summary>
-    /// isFirst shows the model reward in place of the gold reward.
+    /// isModel shows the model reward in place of the gold reward.
     /// </summary>
-    public void SetSevenPropShow(bool isFirst)
+    public void SetSevenPropShow(bool isModel)
     {
-        GoldShow.SetActive(!isFirst);
-        ModelShow.SetActive(isFirst);
+        GoldShow.SetActive(!isModel);
+        ModelShow.SetActive(isModel);
     }
 }
