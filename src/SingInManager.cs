@@ -89,7 +89,7 @@ public class SingInManager : MonoBehaviour {
 
             UpdateSignInItemShow();
             signInBtnAnim.DOPlay();
-            SkinManager.Instance.UpdateSevernDayAward();
+            SkinManager.Instance.UpdateSevenDayAward();
         }
     }
     public void Init()
@@ -138,7 +138,7 @@ public class SingInManager : MonoBehaviour {
             signInBtnAnim.DOPlay();
         }
         UpdateSignInItemShow();
-        SkinManager.Instance.SingInSevernMoreModel();
+        SkinManager.Instance.SingInSevenMoreModel();
     }
     public void OnClickSignInBtn()
     {

@@ -420,7 +420,7 @@ public class SkinManager
 	/// <summary>
 	/// 七日签到皮肤
 	/// </summary>
-	public void SingInSevernMoreModel()
+	public void SingInSevenMoreModel()
 	{
 		// Collects list positions, not IDs, from index 7 onward for entries that are still locked;
 		// the award is offered only when at least one is found.
@@ -432,10 +432,10 @@ public class SkinManager
 				skinModelID.Add(i);
 			}
 		}
-		UpdateSevernDayAward();
+		UpdateSevenDayAward();
 	}
 
-	public void UpdateSevernDayAward()
+	public void UpdateSevenDayAward()
 	{
 		TipsManager.Instance.SingInManager.SetSevenDayAward((skinModelID.Count>0));
 	}
