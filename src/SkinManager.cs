@@ -33,7 +33,7 @@ public class SkinManager
 	#region Private Serialized Fields
 	private SkinFeverItem[] skinFeverItems;
 	private SkinPlayerModelItem[] skinModelItems;
-	private SkinPlayerBgItem[] skinBglItems;
+	private SkinPlayerBgItem[] skinBgItems;
 	#endregion
 	#region Public Fields
 	/// <summary>
@@ -76,11 +76,11 @@ public class SkinManager
 	public string SkinModelSaveLocked = string.Empty;
 
 
-	private List<int> skinModelID = new List<int>();
+	private List<int> lockedModelIndexes = new List<int>();
 
-	public int[] SkinBglPrice = new int[] { 10, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000 };
+	public int[] SkinBgPrice = new int[] { 10, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000 };
 
-	private int[] SkinBglLocked = new int[] { 0, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
+	private int[] SkinBgLocked = new int[] { 0, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 
 	public string SkinBgSaveLocked = string.Empty;
 
@@ -158,8 +158,7 @@ public class SkinManager
 		}
 		for (int i = 0; i < planeDateDic.Count; i++)
 		{
-			KeyValuePair<int, PlaneDate> date = planeDateDic.ElementAt(i);
-			usePlane.usePlaneDateList.Add(date.Value);
+			usePlane.usePlaneDateList.Add(planeDateDic.ElementAt(i).Value);
 		}
 
 		for (int i = 0; i < Resources.Load<GameObjectPoolList>("GameObjectPool").bgList.Count; i++)
@@ -169,8 +168,7 @@ public class SkinManager
 		}
 		for (int i = 0; i < bgDateDic.Count; i++)
 		{
-			KeyValuePair<int, BgDate> date = bgDateDic.ElementAt(i);
-			useBg.useBgDateList.Add(date.Value);
+			useBg.useBgDateList.Add(bgDateDic.ElementAt(i).Value);
 		}
 
 		for (int i = 0; i < Resources.Load<GameObjectPoolList>("GameObjectPool").ferverList.Count; i++)
@@ -180,8 +178,7 @@ public class SkinManager
 		}
 		for (int i = 0; i < ferverDateDic.Count; i++)
 		{
-			KeyValuePair<int, FerverDate> date = ferverDateDic.ElementAt(i);
-			useFerver.useFerverDateList.Add(date.Value);
+			useFerver.useFerverDateList.Add(ferverDateDic.ElementAt(i).Value);
 		}
 	}
 	public void savePlane()
@@ -385,8 +382,7 @@ public class SkinManager
 	{
 		// The pool name follows the selected ID, e.g. 3 gives Player_3; the instance is kept so
 		// SkinModelChangeModel can destroy it later.
-		string names = "Player_" + ChangeModelID;
-		LastPlayer = PoolManager.Instance.GetInst(names, Vector3.zero);
+		LastPlayer = PoolManager.Instance.GetInst("Player_" + ChangeModelID, Vector3.zero);
 	}
 	public void SkinModelChangeModel()
 	{
@@ -424,12 +420,12 @@ public class SkinManager
 	{
 		// Collects list positions, not IDs, from index 7 onward for entries that are still locked;
 		// the award is offered only when at least one is found.
-		skinModelID = new List<int>();
+		lockedModelIndexes = new List<int>();
 		for (int i = 7; i < usePlane.usePlaneDateList.Count; i++)
 		{
 			if (usePlane.usePlaneDateList[i].IsLocked)
 			{
-				skinModelID.Add(i);
+				lockedModelIndexes.Add(i);
 			}
 		}
 		UpdateSevenDayAward();
@@ -437,23 +433,23 @@ public class SkinManager
 
 	public void UpdateSevenDayAward()
 	{
-		TipsManager.Instance.SingInManager.SetSevenDayAward((skinModelID.Count>0));
+		TipsManager.Instance.SingInManager.SetSevenDayAward((lockedModelIndexes.Count>0));
 	}
 
 	public void SingInSevenSkinLocked()
 	{
-		if (skinModelID.Count > 0)
+		if (lockedModelIndexes.Count > 0)
 		{
 			// Random.Range with int bounds excludes the maximum, so every position is reachable.
 			// For example, with {7, 8} and a roll of 1, index 8 is changed and 9 is passed to the
 			// effect.
-			int index = skinModelID[Random.Range(0, skinModelID.Count)];
+			int index = lockedModelIndexes[Random.Range(0, lockedModelIndexes.Count)];
 			usePlane.usePlaneDateList[index].IsLocked = false;
 			savePlane();
 			TipsManager.Instance.SingInManager.PlaySevenAwardEffShow(index + 1);
 			// Remove drops the entry by value, so the same index cannot be drawn again until the
 			// list is rebuilt.
-			skinModelID.Remove(index);
+			lockedModelIndexes.Remove(index);
 		}
 	}
 
