@@ -163,7 +163,7 @@ public class SingInManager : MonoBehaviour {
         }
         else
         {
-            ShowSignInEffecte();
+            ShowSignInEffect();
             StartCoroutine(AddGold());
 
         }
@@ -196,10 +196,9 @@ public class SingInManager : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         GameManager.Instance.SaveGold(gold,false);
     }
-    void ShowSignInEffecte()
+    void ShowSignInEffect()
     {
-        string path = "Effect/Eff_QiaoDaoJinBi";
-        GameObject eff = Instantiate(Resources.Load<GameObject>(path));
+        GameObject eff = Instantiate(Resources.Load<GameObject>("Effect/Eff_QiaoDaoJinBi"));
         eff.transform.SetParent(singInPanle.transform);
         eff.transform.localPosition = Vector3.zero;
         eff.transform.localScale =Vector3.one;
