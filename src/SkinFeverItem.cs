@@ -173,29 +173,27 @@ public class SkinFeverItem : MonoBehaviour
                   {
                       // Shows the shortfall as price minus gold, e.g. 300 gold against a price of
                       // 1000 reports 700.
-                      string message = "你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币";
-                      TipsManager.Instance.FightUI.tipVidoPanel(message);
+                      TipsManager.Instance.FightUI.tipVidoPanel("你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币");
                   }
                   else
                   {
-                      string message = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
-                      TipsManager.Instance.FightUI.tipVidoPanel(message);
+                      TipsManager.Instance.FightUI.tipVidoPanel("You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins");
                   }
               }
           }
 
       }
       /// <summary>
-      /// goldNum is compared with the price of task-gated items (ID up to 4) and gold with priced
+      /// taskProgress is compared with the price of task-gated items (ID up to 4) and gold with priced
       /// ones. ferverTipShow raises the marker (and for priced ones clears it while gold falls
       /// short) only while the item is locked, and the New image then mirrors date.IsTip, which
       /// shows that change only when date is the shared record.
       /// </summary>
-      public void GameGold(int goldNum, int gold)
+      public void GameGold(int taskProgress, int gold)
       {
           if (ID <= 4)
           {
-              if (goldNum >= date.money)
+              if (taskProgress >= date.money)
               {
                   SkinManager.Instance.ferverTipShow(ID, true, true);
               }
