@@ -41,15 +41,15 @@ public class SkinPlayerBgItem : MonoBehaviour
 	private GameObject TipImage;
 	#endregion
 	/// <summary>
-	/// For IDs up to 4 the task progress in goldNum is compared with date.money; for the rest, Gold
+	/// For IDs up to 4 the task progress taskProgress is compared with date.money; for the rest, Gold
 	/// is compared with the price. bgTipShow changes the marker only while the entry is still
 	/// locked, and the New image then mirrors date.IsTip.
 	/// </summary>
-	public void GameGold(int goldNum, int Gold)
+	public void GameGold(int taskProgress, int Gold)
 	{
 		if (ID <= 4)
 		{
-			if (goldNum >= date.money)
+			if (taskProgress >= date.money)
 			{
 				SkinManager.Instance.bgTipShow(ID, true, true);
 			}
@@ -207,13 +207,11 @@ public class SkinPlayerBgItem : MonoBehaviour
                   if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
                   {
                       // The shortfall is price minus gold, e.g. 5000 - 1200 gives 3800.
-                      string message = "你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币";
-                      TipsManager.Instance.FightUI.tipVidoPanel(message);
+                      TipsManager.Instance.FightUI.tipVidoPanel("你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币");
                   }
                   else
                   {
-                      string message = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
-                      TipsManager.Instance.FightUI.tipVidoPanel(message);
+                      TipsManager.Instance.FightUI.tipVidoPanel("You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins");
                   }
               }
           }
