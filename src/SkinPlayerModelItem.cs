@@ -59,7 +59,7 @@ public class SkinPlayerModelItem : MonoBehaviour
         }
 
     }
-    private Text ModeText
+    private Text PriceShow
     {
         get
         {
@@ -142,13 +142,11 @@ public class SkinPlayerModelItem : MonoBehaviour
             {
                 // The shortfall is date.money minus Gold, for example price 800 with 500 gold
                 // shows 300.
-                var tip = "你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币";
-                TipsManager.Instance.FightUI.tipVidoPanel(tip);
+                TipsManager.Instance.FightUI.tipVidoPanel("你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币");
             }
             else
             {
-                var tip = "You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins";
-                TipsManager.Instance.FightUI.tipVidoPanel(tip);
+                TipsManager.Instance.FightUI.tipVidoPanel("You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins");
             }
            
         }
@@ -189,7 +187,7 @@ public class SkinPlayerModelItem : MonoBehaviour
     {
         this.date = date;
         ID = date.ID;
-        ModeText.text = date.money.ToString();
+        PriceShow.text = date.money.ToString();
         NewTipImage.SetActive(date.IsTip);
         LockBGBtn.gameObject.SetActive(date.IsLocked);
         // If the stored key is missing, GetInt returns 0, so the skin with ID 0 is shown as
