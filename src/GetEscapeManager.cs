@@ -23,7 +23,7 @@ public class GetEscapeManager : MonoBehaviour
     /// <summary>
     /// Pieces of the current item; their number is how many games it takes to complete it.
     /// </summary>
-    private MeshFilter[] escapeItems;
+    private MeshFilter[] escapePieces;
     private GameObject effShow;
     /// <summary>
     /// Index into GetEscapeItems of today's item. It is always drawn from 1 to Length minus one, so
@@ -34,7 +34,7 @@ public class GetEscapeManager : MonoBehaviour
     /// <summary>
     /// 离飞机距离
     /// </summary>
-    private float length = 300f;
+    private float playerDistance = 300f;
     private string currentCreatTime;
     /// <summary>
     /// Date of the last finished game. It stays default(DateTime) when nothing is saved, which
@@ -94,18 +94,18 @@ public class GetEscapeManager : MonoBehaviour
                 GetEscapeItems[i].gameObject.SetActive(true);
             }
         }
-        string item = "GetEscapeUI" + currentCreatID;
-        getEscapeItemUIBG.sprite = Resources.Load<Sprite>("UI/" + item);
+        string spriteName = "GetEscapeUI" + currentCreatID;
+        getEscapeItemUIBG.sprite = Resources.Load<Sprite>("UI/" + spriteName);
         // The progress sprite name repeats the ID, e.g. ID 2 loads UI/GetEscapeUI2 and
         // UI/GetEscapeUI22.
-        getEscapeItemProgress.sprite = Resources.Load<Sprite>("UI/" + item + currentCreatID);
+        getEscapeItemProgress.sprite = Resources.Load<Sprite>("UI/" + spriteName + currentCreatID);
 
-        endPanelImage.sprite = Resources.Load<Sprite>("UI/" + item);
-        endPanelNumImage.sprite = Resources.Load<Sprite>("UI/" + item + currentCreatID);
+        endPanelImage.sprite = Resources.Load<Sprite>("UI/" + spriteName);
+        endPanelNumImage.sprite = Resources.Load<Sprite>("UI/" + spriteName + currentCreatID);
 
         // Only the chosen item's pieces are gathered, those hidden by an earlier spawn included. The
         // item is then hidden until a piece is spawned.
-        escapeItems = GetEscapeItems[currentCreatID].GetComponentsInChildren<MeshFilter>(true);
+        escapePieces = GetEscapeItems[currentCreatID].GetComponentsInChildren<MeshFilter>(true);
         GetEscapeItems[currentCreatID].gameObject.SetActive(false);
     }
     void Update()
@@ -160,10 +160,10 @@ public class GetEscapeManager : MonoBehaviour
         }
         // The clamp covers the completion marker: with 5 pieces, a stored count of 6 still shows
         // 5/5 and a full bar. For 3 of 5, the fill is 0.6.
-        if (count > escapeItems.Length) { count = escapeItems.Length; }
-        getEscapeItemProgress.fillAmount = (float)count / (float)escapeItems.Length;
-        endPanelNumImage.fillAmount = (float)count / (float)escapeItems.Length;
-        endPanelTiptext.text = count + "/" + escapeItems.Length;
+        if (count > escapePieces.Length) { count = escapePieces.Length; }
+        getEscapeItemProgress.fillAmount = (float)count / escapePieces.Length;
+        endPanelNumImage.fillAmount = (float)count / escapePieces.Length;
+        endPanelTiptext.text = count + "/" + escapePieces.Length;
     }
 
     //====================================
@@ -175,28 +175,28 @@ public class GetEscapeManager : MonoBehaviour
     {
         // Nothing spawns once all pieces are collected, including the marked count of Length plus
         // one.
-        if (currentCreatCount < escapeItems.Length)
+        if (currentCreatCount < escapePieces.Length)
         {
             GetEscapeItems[currentCreatID].gameObject.SetActive(true);
             if (Random.Range(0, 2) == 0)
             {
                 // Placed 300 units to the right or left of the player on x.
-                transform.position = TipsManager.Instance.PlayerTransform.position + new Vector3(length, 0, 0);
+                transform.position = TipsManager.Instance.PlayerTransform.position + new Vector3(playerDistance, 0, 0);
             }
             else
             {
-                transform.position = TipsManager.Instance.PlayerTransform.position - new Vector3(length, 0, 0);
+                transform.position = TipsManager.Instance.PlayerTransform.position - new Vector3(playerDistance, 0, 0);
             }
             // Only the piece at the current count is shown, so pieces come in order, one per game.
-            for (int i = 0; i < escapeItems.Length; i++)
+            for (int i = 0; i < escapePieces.Length; i++)
             {
                 if (i == currentCreatCount)
                 {
-                    escapeItems[i].gameObject.SetActive(true);
+                    escapePieces[i].gameObject.SetActive(true);
                 }
                 else
                 {
-                    escapeItems[i].gameObject.SetActive(false);
+                    escapePieces[i].gameObject.SetActive(false);
                 }
             }
             GetEscapeItemDir.SetDirActive(true);
@@ -209,7 +209,7 @@ public class GetEscapeManager : MonoBehaviour
         // isCreat is shared with StartGameCreat and lets it spawn at most once per run.
         isCreat = true;
         StartCoroutine(StartGameCreat());
-        if (currentCreatCount > 0 && currentCreatCount < escapeItems.Length)
+        if (currentCreatCount > 0 && currentCreatCount < escapePieces.Length)
         {
             //获取金币显示
             UpdateGetEscapeItemUIShow(currentCreatCount, true);
@@ -279,7 +279,7 @@ public class GetEscapeManager : MonoBehaviour
         isStartGet = currentCreatCount > 0;
         // Completion fires once: the count becomes Length plus one, which stops further spawns and
         // the in-game progress display.
-        if (currentCreatCount == escapeItems.Length)
+        if (currentCreatCount == escapePieces.Length)
         {
             TipsManager.Instance.FightUI.GetEscapeOverShow();
             currentCreatCount++;
