@@ -216,7 +216,7 @@ public class MissilManager : MonoBehaviour {
     /// <summary>
     /// ids are 1-based; only 1 to 3 exist, anything else throws IndexOutOfRange.
     /// </summary>
-    public MissileInfo SetMissile(int id)
+    public MissileInfo GetMissileInfo(int id)
     {
         return missileInfos[id - 1];
     }

@@ -20,7 +20,7 @@ public class Missile : MonoBehaviour {
     private float activeTime;
 
     private bool isDead;
-    private bool Move = true;
+    private bool canMove = true;
 
     private SphereCollider missileCollider;
 
@@ -49,7 +49,7 @@ public class Missile : MonoBehaviour {
     {
         transform.eulerAngles = Vector3.zero;
         moveSpeed = info.MoveStartSpeed;
-        Move = true;
+        canMove = true;
         isDead = false;
         if (effDeadNormal != null)
         {
@@ -90,7 +90,7 @@ public class Missile : MonoBehaviour {
 
         if (GameManager.PlayState == PlayState.Game || GameManager.PlayState == PlayState.NewGame)
         {
-            if (Move)
+            if (canMove)
             {
                 // Invincible mode holds projectiles at their start speed; otherwise they ease
                 // toward info.Speed, e.g. type 1 from 48 to 38 at rate 0.75 per second.
@@ -162,9 +162,9 @@ public class Missile : MonoBehaviour {
             }
         }
 	}
-    private void OnCollisionEnter(Collision collider)
+    private void OnCollisionEnter(Collision collision)
     {
-        if (collider.gameObject.tag == "Player")
+        if (collision.gameObject.tag == "Player")
         {
             if (TipsManager.Instance.PlayerManager.isStartSuper)
             {
@@ -203,7 +203,7 @@ public class Missile : MonoBehaviour {
 
         // Both projectiles in a collision run this, so each awards its own score and coin; the
         // manager pairs their popups into one.
-        if (collider.gameObject.tag == "Missile")
+        if (collision.gameObject.tag == "Missile")
         {
             if (TipsManager.Instance.PlayerManager.isStartSuper)
             {
@@ -223,7 +223,7 @@ public class Missile : MonoBehaviour {
     {
         // Disables movement, collision and the lifetime count at once so no second hit or expiry
         // is processed; the object is hidden 1.5 s later so the death effect can play.
-        Move = false;
+        canMove = false;
         isDead = true;
         missileCollider.enabled = false;
         effDeadNormal.SetActive(!isSuper);
@@ -285,7 +285,7 @@ public class Missile : MonoBehaviour {
 
     private void GetMissileInfo()
     {
-        info = TipsManager.Instance.MissilManager.SetMissile(ID);
+        info = TipsManager.Instance.MissilManager.GetMissileInfo(ID);
     }
 
 
