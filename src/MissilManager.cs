@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class MissilManager : MonoBehaviour {
 
-    private float time;
+    private float creatTimer;
     public float creatTime = 2f;
     public float scaleCreatTime = 0.3f;
-    private float scaleCreatTimer = 1f;
+    private float currentCreatScale = 1f;
 
     private float creatAllTime;
 
@@ -41,12 +41,12 @@ public class MissilManager : MonoBehaviour {
 
         if (GameManager.PlayState == PlayState.Game || GameManager.PlayState == PlayState.NewGame)
         {
-            time += Time.deltaTime;
-            // Interval is creatTime scaled by scaleCreatTimer, e.g. 2 s normally and 2 * 0.3 = 0.6
+            creatTimer += Time.deltaTime;
+            // Interval is creatTime scaled by currentCreatScale, e.g. 2 s normally and 2 * 0.3 = 0.6
             // s in invincible mode; no spawn while 20 projectiles exist.
-            if (time > creatTime * scaleCreatTimer && GameManager.Instance.missileList.Count < 20)
+            if (creatTimer > creatTime * currentCreatScale && GameManager.Instance.missileList.Count < 20)
             {
-                time = 0;
+                creatTimer = 0;
                 if (!isSuper)
                 {
                     CreatMissile();//生成镖
@@ -104,7 +104,7 @@ public class MissilManager : MonoBehaviour {
             {
                 superTime = 0;
                 isSuper = false;
-                scaleCreatTimer = 1f;
+                currentCreatScale = 1f;
             }
         }
 
@@ -121,8 +121,7 @@ public class MissilManager : MonoBehaviour {
     {
         // Invincible spawns on a horizontal circle of radius lenth around the player at a random
         // whole-degree angle (0 to 360).
-        Vector3 pos = Quaternion.Euler(Vector3.up * Random.Range(0, 361)) * Vector3.right * lenth;
-        GameManager.Instance.AddMissile(pos + TipsManager.Instance.PlayerTransform.position);
+        GameManager.Instance.AddMissile(Quaternion.Euler(Vector3.up * Random.Range(0, 361)) * Vector3.right * lenth + TipsManager.Instance.PlayerTransform.position);
     }
 
     /// <summary>
@@ -145,13 +144,13 @@ public class MissilManager : MonoBehaviour {
         if (isScale)
         {
             isSuper = true;
-            scaleCreatTimer = scaleCreatTime;
+            currentCreatScale = scaleCreatTime;
             maxSuperTime = time - superTimeEndTime;
             superTime = 0;
         }
         else
         {
-            scaleCreatTimer = 1f;
+            currentCreatScale = 1f;
         }
     }
 
@@ -163,11 +162,11 @@ public class MissilManager : MonoBehaviour {
             // Viewport then screen point equals WorldToScreenPoint; used as a local position under
             // the panel, so it matches only if the panel's local space lines up with screen
             // pixels.
-            Vector3 screenPos = Camera.main.WorldToViewportPoint(pos.position);
-            Vector3 worldPos = Camera.main.ViewportToScreenPoint(screenPos);
-            GameObject go = PoolManager.Instance.GetInst("AddScoreShow", worldPos);
+            Vector3 viewportPos = Camera.main.WorldToViewportPoint(pos.position);
+            Vector3 screenPos = Camera.main.ViewportToScreenPoint(viewportPos);
+            GameObject go = PoolManager.Instance.GetInst("AddScoreShow", screenPos);
             go.transform.SetParent(GameObject.Find("Canvas/s_pos_panel").transform);
-            go.transform.localPosition = new Vector3(worldPos.x, worldPos.y , worldPos.z);
+            go.transform.localPosition = new Vector3(screenPos.x, screenPos.y , screenPos.z);
             go.transform.localScale = Vector3.one;
             go.transform.localEulerAngles = Vector3.zero;
             go.GetComponent<MissileScoreShow>().ScoreText.text = "+" + score;
