@@ -14,9 +14,9 @@ public class NewGameControl : MonoBehaviour
     GameObject loadingPanel;
     public bool isClick = false;
     public bool isFirstAddSuper = true;
-    private bool isCreatMissle = true;
+    private bool isCreatMissile = true;
     private GameObject newGame;
-    private GameObject newGameText;
+    private GameObject howToPlay;
     private Text newGameEndText;
     public bool isFirstTimeScale = false;
     private float startTime = 0;
@@ -25,7 +25,7 @@ public class NewGameControl : MonoBehaviour
     private bool isStart = false;
     private bool newShowOne = true;
 
-    private bool isCreatMissleText = false;
+    private bool isCreatMissileText = false;
     private bool isTimeScale1 = false;
     private bool isAddSuper = false;
     private float addSuperTime;
@@ -44,7 +44,7 @@ public class NewGameControl : MonoBehaviour
         loadingPanel = transform.Find("Loding").gameObject;
 
         newGame = transform.Find("NewGame").gameObject;
-        newGameText = transform.Find("HowToPlay").gameObject;
+        howToPlay = transform.Find("HowToPlay").gameObject;
         newGameEndBtn = transform.Find("NewGameEndBtn").GetComponent<Button>();
         newGameEndText = newGameEndBtn.transform.Find("NewGameEnd").GetComponent<Text>();
     }
@@ -53,15 +53,15 @@ public class NewGameControl : MonoBehaviour
         if (GameManager.PlayState == PlayState.NewGame)
         {
             startTime += Time.deltaTime;
-            if (!isCreatMissle && startTime >= 2.0f)
+            if (!isCreatMissile && startTime >= 2.0f)
             {
-                isCreatMissle = true;
+                isCreatMissile = true;
                 TipsManager.Instance.MissilManager.CreatMissile();
 
             }
-            if (!isCreatMissleText && startTime >= 3.0f)
+            if (!isCreatMissileText && startTime >= 3.0f)
             {
-                isCreatMissleText = true;
+                isCreatMissileText = true;
 
             }
             // Time.timeScale 0 stops startTime, so the later steps wait until NewGameTimeScale1
@@ -88,7 +88,7 @@ public class NewGameControl : MonoBehaviour
                 Time.timeScale = 1;
                 isEndTime = true;
                 endTime = startTime;
-                newGameText.SetActive(false);
+                howToPlay.SetActive(false);
             }
             // Two scaled seconds after normal speed returns, the end button appears and time drops
             // to half speed.
@@ -128,7 +128,7 @@ public class NewGameControl : MonoBehaviour
                     // On later launches, the GameManager constructor reads NewGame0 into
                     // isNewGame.
                     PlayerPrefs.SetInt("NewGame0", 1);
-                    newGameText.SetActive(false);
+                    howToPlay.SetActive(false);
                     GameManager.PlayState = PlayState.Game;
                     TipsManager.Instance.testAndridCall.send(TestAndroidCall.newYinDao);
                     IsNewShow = false;
@@ -139,7 +139,7 @@ public class NewGameControl : MonoBehaviour
 
     public void NewGame()
     {
-        newGameText.SetActive(true);
+        howToPlay.SetActive(true);
         isFirstAddSuper = false;
         loadingPanel.SetActive(false);
         TipsManager.Instance.FightUI.SetPlayTimeBtn(false, false);
@@ -217,7 +217,7 @@ public class NewGameControl : MonoBehaviour
         Time.timeScale = 1;
         newGameEndBtn.gameObject.SetActive(false);
         PlayerPrefs.SetInt("NewGame0", 1);
-        newGameText.SetActive(false);
+        howToPlay.SetActive(false);
         GameManager.PlayState = PlayState.Game;
         TipsManager.Instance.testAndridCall.send(TestAndroidCall.newYinDao);
 
