@@ -25,7 +25,7 @@ public class GodDir : MonoBehaviour
 
     private static float disValue = 0;
     private float devValue = 50f;
-    private float devValueHeiht = 50f;
+    private float devValueHeight = 50f;
 
     public static bool isInit = false;
 
@@ -51,7 +51,7 @@ public class GodDir : MonoBehaviour
             // World view size from an orthographic camera: size 20 on a 1080x1920 screen gives 40
             // tall and 22.5 wide.
             svHeight = Camera.main.orthographicSize * 2;
-            svWidth = (float)Screen.width / (float)Screen.height * svHeight;
+            svWidth = (float)Screen.width / Screen.height * svHeight;
 
             svHalfHeight = svHeight / 2;
             svHalfWidth = svWidth / 2;
@@ -63,8 +63,8 @@ public class GodDir : MonoBehaviour
             uiHeight = 1920;
             // Canvas width scales with aspect against 9:16 (0.5625); on 1080x2340 width stays 1080
             // and on a wider 4:3 screen it becomes 1440.
-            float num = ((float)Screen.width / (float)Screen.height) / 0.5625f;
-            uiWidth = 1080 * num;
+            float widthScale = ((float)Screen.width / Screen.height) / 0.5625f;
+            uiWidth = 1080 * widthScale;
 
             uiHalfWidth = uiWidth / 2f;
             uiHalfHeight = uiHeight / 2f;
@@ -89,10 +89,10 @@ public class GodDir : MonoBehaviour
         //箭头的方向
         Vector3 arrowToTargetVector = target.position - TipsManager.Instance.PlayerTransform.position;
         //需要在ui画布中的目标位置
-        Vector3 ArrowPosTUIarget = Vector3.zero;
+        Vector3 arrowPosInUI = Vector3.zero;
         //开始判断
         bool isxUse = Mathf.Abs(arrowToTargetVector.x / svHalfWidth) > Mathf.Abs(arrowToTargetVector.z / svHalfHeight);
-        bool isCulUse = true;
+        bool isTargetInView = true;
 
         if (isxUse)
         {
@@ -100,47 +100,44 @@ public class GodDir : MonoBehaviour
             if (arrowToTargetVector.x < -(svHalfWidth - 2f))
             {
                 //左移
-                float num = -svHalfWidth;
                 // Projects the target direction onto the side edge, then maps its Z to canvas Y;
                 // with half-width 11.25, offset (-22.5, 0, 10) gives Z 5 on the edge.
-                float num1 = num / arrowToTargetVector.x;
-                float num2 = num1 * arrowToTargetVector.z;
-                ArrowPosTUIarget.x = uiHalfWidthOffsetLeft;
-                ArrowPosTUIarget.y = (num2 / svHalfHeight) * uiHalfHeight;
+                float edgeScale = -svHalfWidth / arrowToTargetVector.x;
+                float edgeZ = edgeScale * arrowToTargetVector.z;
+                arrowPosInUI.x = uiHalfWidthOffsetLeft;
+                arrowPosInUI.y = (edgeZ / svHalfHeight) * uiHalfHeight;
 
-                if (ArrowPosTUIarget.y < uiHalfHeightOffsetBottom)
+                if (arrowPosInUI.y < uiHalfHeightOffsetBottom)
                 {
-                    ArrowPosTUIarget.y = uiHalfHeightOffsetBottom;
+                    arrowPosInUI.y = uiHalfHeightOffsetBottom;
                 }
-                if (ArrowPosTUIarget.y > uiHalfHeightOffsetTop)
+                if (arrowPosInUI.y > uiHalfHeightOffsetTop)
                 {
-                    ArrowPosTUIarget.y = uiHalfHeightOffsetTop;
+                    arrowPosInUI.y = uiHalfHeightOffsetTop;
                 }
-                transform.localPosition = ArrowPosTUIarget;
+                transform.localPosition = arrowPosInUI;
 
-                isCulUse = false;
+                isTargetInView = false;
             }
             else if (arrowToTargetVector.x > (svHalfWidth - 2f))
             {
                 //右移
-                float num = svHalfWidth;
-                float num1 = num / arrowToTargetVector.x;
-                float num2 = num1 * arrowToTargetVector.z;
-                // Same value as uiHalfWidthOffsetRight.
-                ArrowPosTUIarget.x = uiHalfWidth - 35;
-                ArrowPosTUIarget.y = (num2 / svHalfHeight) * uiHalfHeight;
+                float edgeScale = svHalfWidth / arrowToTargetVector.x;
+                float edgeZ = edgeScale * arrowToTargetVector.z;
+                arrowPosInUI.x = uiHalfWidthOffsetRight;
+                arrowPosInUI.y = (edgeZ / svHalfHeight) * uiHalfHeight;
 
-                if (ArrowPosTUIarget.y < uiHalfHeightOffsetBottom)
+                if (arrowPosInUI.y < uiHalfHeightOffsetBottom)
                 {
-                    ArrowPosTUIarget.y = uiHalfHeightOffsetBottom;
+                    arrowPosInUI.y = uiHalfHeightOffsetBottom;
                 }
-                if (ArrowPosTUIarget.y > uiHalfHeightOffsetTop)
+                if (arrowPosInUI.y > uiHalfHeightOffsetTop)
                 {
-                    ArrowPosTUIarget.y = uiHalfHeightOffsetTop;
+                    arrowPosInUI.y = uiHalfHeightOffsetTop;
                 }
-                transform.localPosition = ArrowPosTUIarget;
+                transform.localPosition = arrowPosInUI;
 
-                isCulUse = false;
+                isTargetInView = false;
             }
         }
         else
@@ -148,51 +145,49 @@ public class GodDir : MonoBehaviour
             if (arrowToTargetVector.z < -(svHalfHeight - 2f))
             {
                 //下移
-                float num = -svHalfHeight;
                 // Top/bottom case: projects onto the bottom edge and maps X to canvas X, clamped
                 // within the side margins.
-                float num1 = num / arrowToTargetVector.z;
-                float num2 = num1 * arrowToTargetVector.x;
-                ArrowPosTUIarget.x = (num2 / svHalfWidth) * uiHalfWidth;
-                ArrowPosTUIarget.y = uiHalfHeightOffsetBottom;
+                float edgeScale = -svHalfHeight / arrowToTargetVector.z;
+                float edgeX = edgeScale * arrowToTargetVector.x;
+                arrowPosInUI.x = (edgeX / svHalfWidth) * uiHalfWidth;
+                arrowPosInUI.y = uiHalfHeightOffsetBottom;
 
-                if (ArrowPosTUIarget.x < uiHalfWidthOffsetLeft)
+                if (arrowPosInUI.x < uiHalfWidthOffsetLeft)
                 {
-                    ArrowPosTUIarget.x = uiHalfWidthOffsetLeft;
+                    arrowPosInUI.x = uiHalfWidthOffsetLeft;
                 }
-                if (ArrowPosTUIarget.x > uiHalfWidthOffsetRight)
+                if (arrowPosInUI.x > uiHalfWidthOffsetRight)
                 {
-                    ArrowPosTUIarget.x = uiHalfWidthOffsetRight;
+                    arrowPosInUI.x = uiHalfWidthOffsetRight;
                 }
-                transform.localPosition = ArrowPosTUIarget;
+                transform.localPosition = arrowPosInUI;
 
-                isCulUse = false;
+                isTargetInView = false;
             }
             else if (arrowToTargetVector.z > (svHalfHeight - 2f))
             {
                 //上移
-                float num = svHalfHeight;
-                float num1 = num / arrowToTargetVector.z;
-                float num2 = num1 * arrowToTargetVector.x;
-                ArrowPosTUIarget.x = (num2 / svHalfWidth) * uiHalfWidth;
-                ArrowPosTUIarget.y = uiHalfHeightOffsetTop;
+                float edgeScale = svHalfHeight / arrowToTargetVector.z;
+                float edgeX = edgeScale * arrowToTargetVector.x;
+                arrowPosInUI.x = (edgeX / svHalfWidth) * uiHalfWidth;
+                arrowPosInUI.y = uiHalfHeightOffsetTop;
 
-                if (ArrowPosTUIarget.x < uiHalfWidthOffsetLeft)
+                if (arrowPosInUI.x < uiHalfWidthOffsetLeft)
                 {
-                    ArrowPosTUIarget.x = uiHalfWidthOffsetLeft;
+                    arrowPosInUI.x = uiHalfWidthOffsetLeft;
                 }
-                if (ArrowPosTUIarget.x > uiHalfWidthOffsetRight)
+                if (arrowPosInUI.x > uiHalfWidthOffsetRight)
                 {
-                    ArrowPosTUIarget.x = uiHalfWidthOffsetRight;
+                    arrowPosInUI.x = uiHalfWidthOffsetRight;
                 }
-                transform.localPosition = ArrowPosTUIarget;
+                transform.localPosition = arrowPosInUI;
 
-                isCulUse = false;
+                isTargetInView = false;
             }
         }
         // Target is inside the view, so the arrow sits on the target's screen point; this uses a
         // world position, unlike the canvas-local positions above.
-        if (isCulUse)
+        if (isTargetInView)
         {
             transform.position = Camera.main.WorldToScreenPoint(target.position);
         }
