@@ -55,14 +55,14 @@ public class GameManager
     /// 存读取 0分辨率存读取anddrod1 ios2
     /// </summary>
     public bool isSaveLoad;
-    private bool isAndriodPad;
+    private bool isAndroidPad;
 
     private int Width;
     public int Height;
 
 
     public List<GameObject> missileList = new List<GameObject>();
-    private int name = 1;
+    private int missileType = 1;
 
     //导弹生成方式
 
@@ -99,7 +99,7 @@ public class GameManager
         Gold = PlayerPrefs.GetInt("Gold0");
         Width = PlayerPrefs.GetInt("Width0");
         Height = PlayerPrefs.GetInt("Height0");
-        isAndriodPad = PlayerPrefs.GetInt("isAndriodPad0") == 1;
+        isAndroidPad = PlayerPrefs.GetInt("isAndriodPad0") == 1;
 
         SetScreen();
     }
@@ -167,12 +167,12 @@ public class GameManager
                 CreatCount--;
                 creatID.Remove(2);
             }
-            name = creatID[Random.Range(0, Mathf.Min(CreatCount, creatID.Count))];
-            if (name == 2)
+            missileType = creatID[Random.Range(0, Mathf.Min(CreatCount, creatID.Count))];
+            if (missileType == 2)
             {
                 CreatType2Count++;
             }
-            if (name == 3)
+            if (missileType == 3)
             {
                 CreatType3Count++;
             }
@@ -181,17 +181,17 @@ public class GameManager
         {
             if (Random.Range(0, 4) == 0)
             {
-                name = Random.Range(1, 5);
+                missileType = Random.Range(1, 5);
             }
             else
             {
-                name = Random.Range(5, CreatCount);
+                missileType = Random.Range(5, CreatCount);
 
             }
         }
-        isCreatType3 = name == 3;
+        isCreatType3 = missileType == 3;
         // Pool name, e.g. type 2 gives "002".
-        return "00" + name;
+        return "00" + missileType;
     }
     /// <summary>
     /// Spawns the given type 7 units behind createPoints along its forward axis. Every id of 3 or
@@ -361,7 +361,7 @@ public class GameManager
         // A saved pad flag skips the resolution change. Otherwise, a stored size with both sides
         // above 0 is applied in windowed mode. Either branch turns on isSaveLoad, which FpsCounter
         // uses to cap the frame rate at 30.
-        if (isAndriodPad)
+        if (isAndroidPad)
         {
             isSaveLoad = true;
             isLoad = false;
