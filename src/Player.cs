@@ -43,7 +43,7 @@ public class Player : MonoBehaviour
     //开始转动角度
     private float changeRotateModelAngle = 20;
 
-    private CameraFollow mianCameraFollow;
+    private CameraFollow mainCameraFollow;
     private Transform model;
 
     private Vector3 currentPos;
@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
         effShowNormal = model.Find("Eff_FeiJiTuoWei_0").gameObject;
         juJi = transform.Find("Eff_JuJi").gameObject;
         PlayerPower= transform.Find("Model").GetComponent<MeshRenderer>();
-        mianCameraFollow = TipsManager.Instance.MainCamera;
+        mainCameraFollow = TipsManager.Instance.MainCamera;
         effGod= transform.Find("Eff_GuangQuan").gameObject;
         ModeColr = PlayerPower.material.GetColor("_MainColor");
         modelStartAnim = transform.Find("Eff_FeiJiDongHua").gameObject;
@@ -149,7 +149,7 @@ public class Player : MonoBehaviour
                     isCurrentSuper = true;
                     TipsManager.Instance.AudioManager.PlaySound("Super");
                     fightUI.UpdateSuperCount(true, 0);
-                    mianCameraFollow.SetHeight(Duration);
+                    mainCameraFollow.SetHeight(Duration);
                     currentCount = 0;
                     UpdateJuJiShow(false);
                     TipsManager.Instance.CameraShake.Shake(false);
@@ -316,7 +316,7 @@ public class Player : MonoBehaviour
         transform.eulerAngles = new Vector3(0, 0, 0);
         player_FX.Instance.StartGamePower();
         fightUI.RestartBtnState();
-        SetModelNormanl();
+        SetModelNormal();
         UpdateJuJiShow(false);
         TipsManager.Instance.MissilManager.UpdateTime();
         SetModelShow(true);
@@ -330,7 +330,7 @@ public class Player : MonoBehaviour
         }
     }
 
-    public void SetModelNormanl()
+    public void SetModelNormal()
     {
         model.localEulerAngles = Vector3.zero;
         transform.eulerAngles = Vector3.zero;
