@@ -147,7 +147,7 @@ public class BG_FXColor : MonoBehaviour
     /// <summary>
     /// The last applied id. It stays at -1 until the first change.
     /// </summary>
-    int i = -1;
+    int currentId = -1;
     //开场旁边场景显示
     public GameObject[] GameScene;
     public GameObject[] GameScene1;
@@ -194,7 +194,7 @@ public class BG_FXColor : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.A))
         {
-            ChangeColor(i = Random.Range(1, 11));
+            ChangeColor(currentId = Random.Range(1, 11));
         }
     }
     public void SetModelID()
@@ -214,8 +214,8 @@ public class BG_FXColor : MonoBehaviour
     int ChangeColor(int id)
     {
         OffShowScene();
-        i = id;
-        switch (i)
+        currentId = id;
+        switch (currentId)
         {
             case 1:
                 //白金
