@@ -18,8 +18,8 @@ public class SuperArmorFX : MonoBehaviour{
     public Color OnFilterColorDown;
     public Color OnFilterColorMiddle;
 
-    private Color OFFnFilterColorUp;
-    private Color OFFnFilterColorDown;
+    private Color OffFilterColorUp;
+    private Color OffFilterColorDown;
     private Color OffFogColor;
     private Color OffFilterColorMiddle;
 
@@ -68,8 +68,8 @@ public class SuperArmorFX : MonoBehaviour{
 
 			RenderSettings.fogColor = Color.Lerp(OffFogColor, OnFogColor, timer);
 
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OFFnFilterColorUp, OnFilterColorUp, timer));
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OFFnFilterColorDown, OnFilterColorDown, timer));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OffFilterColorUp, OnFilterColorUp, timer));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OffFilterColorDown, OnFilterColorDown, timer));
 			BG_FXColor.Instance.FilterMaterial.SetColor("_MiddleColor", Color.Lerp(OffFilterColorMiddle, OnFilterColorMiddle, timer));
 
 			// Reset to 0.8 so the next fade starts from the same weight.
@@ -88,8 +88,8 @@ public class SuperArmorFX : MonoBehaviour{
 
 			RenderSettings.fogColor = Color.Lerp(OnFogColor, OffFogColor, timer01);
 
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OnFilterColorUp, OFFnFilterColorUp, timer01));
-			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OnFilterColorDown, OFFnFilterColorDown, timer01));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorUp", Color.Lerp(OnFilterColorUp, OffFilterColorUp, timer01));
+			BG_FXColor.Instance.FilterMaterial.SetColor("_ColorDown", Color.Lerp(OnFilterColorDown, OffFilterColorDown, timer01));
 			BG_FXColor.Instance.FilterMaterial.SetColor("_MiddleColor", Color.Lerp(OnFilterColorMiddle, OffFilterColorMiddle, timer01));
 			// Runs once per OnGlowScrn call; isOnSuper stays false until the next one.
 			if (timer01 <= 0)
@@ -144,8 +144,8 @@ public class SuperArmorFX : MonoBehaviour{
     public void Color01(Color FogColor,Color FilterColorUp, Color FilterColorDow,Color FilterColorMiddle)
     {
         OffFogColor = FogColor;
-        OFFnFilterColorUp = FilterColorUp;
-        OFFnFilterColorDown = FilterColorDow;
+        OffFilterColorUp = FilterColorUp;
+        OffFilterColorDown = FilterColorDow;
         OffFilterColorMiddle = FilterColorMiddle;
     }
 
