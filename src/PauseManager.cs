@@ -31,7 +31,7 @@ public class PauseManager : MonoBehaviour
     {
         if (isFocus)
         {
-            resumeList();
+            resumeTime();
             isPause = false;
             isFocus = false;
         }
@@ -47,7 +47,7 @@ public class PauseManager : MonoBehaviour
             TipsManager.Instance.FightUI.OnClickPauseTimeGameBtn();
         }
     }
-    private void resumeList()
+    private void resumeTime()
     {
         if (GameManager.PlayState == PlayState.Game)
         {
