@@ -6,11 +6,11 @@ public class SuperParticleCollision : MonoBehaviour
     /// Each missile hit by the super particles counts toward the missile task and drops gold at
     /// this effect's position.
     /// </summary>
-    private void OnParticleCollision(GameObject obj)
+    private void OnParticleCollision(GameObject other)
     {
-        if (obj.tag == "Missile")
+        if (other.tag == "Missile")
         {
-            obj.GetComponent<Missile>().SuperCollider();
+            other.GetComponent<Missile>().SuperCollider();
             TaskManager.Instance.currentMissileCount++;
             TipsManager.Instance.MissilManager.CreatGold(transform.position);
         }
