@@ -27,7 +27,7 @@ public class TestAndroidCall : MonoBehaviour
 
     public void PlayerIntertitial()
     {
-        PolyBaseApi.showInterstitial(OnIntertitialClosed);
+        PolyBaseApi.showInterstitial(OnInterstitialClosed);
     }
 
     public void facebookShare(string title, string text)
@@ -73,7 +73,7 @@ public class TestAndroidCall : MonoBehaviour
         }
     }
 
-    private void OnIntertitialClosed()
+    private void OnInterstitialClosed()
     {
         TipsManager.Instance.FightUI.SendMessage("AdsEndEndGameSignInShow");
     }
