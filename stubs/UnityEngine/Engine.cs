@@ -24,7 +24,7 @@ namespace UnityEngine
         internal static readonly List<string> errors = new List<string>();
         internal static int building, cloning, invokeSeq, frameCount;
         internal static float time, deltaTime, unscaledDeltaTime, realtime, timeScale = 1;
-        internal const float FrameTime = 1f / 60;
+        internal const float FrameTime = 1f / SceneManagement.Host.FramesPerSecond;
 
         internal static void Reset()
         {
@@ -108,9 +108,9 @@ namespace UnityEngine
         internal static void SetActive(GameObject go, bool value)
         {
             if (go.activeFlag == value) return;
-            bool was = go.activeInHierarchy;
+            bool wasActive = go.activeInHierarchy;
             go.activeFlag = value;
-            ActivationChanged(go, was);
+            ActivationChanged(go, wasActive);
         }
 
         internal static void ActivationChanged(GameObject go, bool wasActive)
