@@ -111,7 +111,7 @@ public class RunTests : GameTest
         MeshRenderer model = missile.transform.Find("Model").GetComponent<MeshRenderer>();
         int score = GameManager.PlayScore;
         float firstFlash = -1;
-        for (float t = 0.5f; missile.GetComponent<SphereCollider>().enabled; t += 1f / 60)
+        for (float t = 0.5f; missile.GetComponent<SphereCollider>().enabled; t += 1f / Host.FramesPerSecond)
         {
             missile.transform.position = Plane.transform.position - Plane.transform.forward * 60;
             Host.Step();
