@@ -56,8 +56,8 @@ public static class Program
                 Console.WriteLine("clicked " + arg);
                 break;
             case "drag":
-                string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                Drag(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)));
+                string[] delta = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Drag(new Vector2(float.Parse(delta[0], CultureInfo.InvariantCulture), float.Parse(delta[1], CultureInfo.InvariantCulture)));
                 break;
             case "release":
                 if (finger.HasValue) Host.PointerUp(SteeringArea, finger.Value);
