@@ -1350,7 +1350,7 @@ public class FightUI : MonoBehaviour
     /// </summary>
     public void loginButtonOnclick()
     {
-        TipsManager.Instance.testAndridCall.logFaceBook(null, null);
+        TipsManager.Instance.testAndroidCall.logFaceBook(null, null);
     }
 
     /// <summary>
@@ -1411,7 +1411,7 @@ public class FightUI : MonoBehaviour
     public void videoButtonOnclick()
     {
         GameManager.videoInt = 0;
-        TipsManager.Instance.testAndridCall.PlayerReward();
+        TipsManager.Instance.testAndroidCall.PlayerReward();
     }
 
     /// <summary>
@@ -1420,7 +1420,7 @@ public class FightUI : MonoBehaviour
     public void lookVideoButtonOnclick()
     {
         GameManager.videoInt = 0;
-        TipsManager.Instance.testAndridCall.PlayerReward();
+        TipsManager.Instance.testAndroidCall.PlayerReward();
     }
 
     public void UpdateShowSuperBG(float progress)
@@ -1653,7 +1653,7 @@ public class FightUI : MonoBehaviour
             chayeNum++;
             if (chayeNum >= 4)
             {
-                TipsManager.Instance.testAndridCall.PlayerIntertitial();
+                TipsManager.Instance.testAndroidCall.PlayerIntertitial();
                 chayeNum = 0;
             }
         }
@@ -1897,7 +1897,7 @@ public class FightUI : MonoBehaviour
         GameManager.Instance.SetSuperState(true);
         // 收到奖励弹出广告  继续游戏  
         GameManager.videoInt = 2;
-        TipsManager.Instance.testAndridCall.PlayerReward();
+        TipsManager.Instance.testAndroidCall.PlayerReward();
         // This counts revives only while counting is switched on for today (see GetPlayDayCount).
         // At 3 revives it stops counting and saves a flag so that later launches skip the
         // counting.
@@ -2235,7 +2235,7 @@ public class FightUI : MonoBehaviour
             pauseChaYeNum++;
             if (pauseChaYeNum >= 4)
             {
-                TipsManager.Instance.testAndridCall.PlayerIntertitial();
+                TipsManager.Instance.testAndroidCall.PlayerIntertitial();
                 pauseChaYeNum = 0;
             }
         }
@@ -2332,22 +2332,22 @@ public class FightUI : MonoBehaviour
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                TipsManager.Instance.testAndridCall.facebookShare("Limit Escape", "瞧瞧我得的高分！你能做得比我更好吗？");
+                TipsManager.Instance.testAndroidCall.facebookShare("Limit Escape", "瞧瞧我得的高分！你能做得比我更好吗？");
             }
             else
             {
-                TipsManager.Instance.testAndridCall.facebookShare("Limit Escape", "瞧瞧我得的高分！你能做得比我更好吗？");
+                TipsManager.Instance.testAndroidCall.facebookShare("Limit Escape", "瞧瞧我得的高分！你能做得比我更好吗？");
             }
         }
         else
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                TipsManager.Instance.testAndridCall.facebookShare("Limit Escape", "This is my Score! Would You dare to challenge me?");
+                TipsManager.Instance.testAndroidCall.facebookShare("Limit Escape", "This is my Score! Would You dare to challenge me?");
             }
             else
             {
-                TipsManager.Instance.testAndridCall.facebookShare("Limit Escape", "This is my Score! Would You dare to challenge me?");
+                TipsManager.Instance.testAndroidCall.facebookShare("Limit Escape", "This is my Score! Would You dare to challenge me?");
             }
         }
     }
@@ -2791,7 +2791,7 @@ public class FightUI : MonoBehaviour
     {
         print("金币广告");
         GameManager.videoInt = 1;
-        TipsManager.Instance.testAndridCall.PlayerReward();
+        TipsManager.Instance.testAndroidCall.PlayerReward();
     }
 
     /// <summary>
@@ -2985,7 +2985,7 @@ public class FightUI : MonoBehaviour
     public void VideoButtonOnclick()
     {
         GameManager.videoInt = 0;
-        TipsManager.Instance.testAndridCall.PlayerReward();
+        TipsManager.Instance.testAndroidCall.PlayerReward();
     }
 
     /// <summary>
@@ -3031,29 +3031,29 @@ public class FightUI : MonoBehaviour
             case "ADS":
                 // The CleanChaYe key is what stops the interstitials on game-over and pause.
                 PlayerPrefs.SetInt("CleanChaYe", 1);
-                TipsManager.Instance.testAndridCall.Remove_Click();
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopADSToken);
+                TipsManager.Instance.testAndroidCall.Remove_Click();
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopADSToken);
                 break;
             case "com.limitescape.free.ads":
                 PlayerPrefs.SetInt("CleanChaYe", 1);
-                TipsManager.Instance.testAndridCall.Remove_Click();
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopADSToken);
+                TipsManager.Instance.testAndroidCall.Remove_Click();
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopADSToken);
                 break;
             case "3000coins":
                 GameManager.Instance.SaveGold(3000, true);
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopCois1Token);
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopCois1Token);
                 break;
             case "com.limitescape.free.coin1":
                 GameManager.Instance.SaveGold(3000, true);
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopCois1Token);
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopCois1Token);
                 break;
             case "12000coins":
                 GameManager.Instance.SaveGold(12000, true);
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopCois2Token);
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopCois2Token);
                 break;
             case "coin_2":
                 GameManager.Instance.SaveGold(12000, true);
-                TipsManager.Instance.testAndridCall.send(TestAndroidCall.shopCois2Token);
+                TipsManager.Instance.testAndroidCall.send(TestAndroidCall.shopCois2Token);
                 break;
         }
 

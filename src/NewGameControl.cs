@@ -130,7 +130,7 @@ public class NewGameControl : MonoBehaviour
                     PlayerPrefs.SetInt("NewGame0", 1);
                     howToPlay.SetActive(false);
                     GameManager.PlayState = PlayState.Game;
-                    TipsManager.Instance.testAndridCall.send(TestAndroidCall.newYinDao);
+                    TipsManager.Instance.testAndroidCall.send(TestAndroidCall.newYinDao);
                     IsNewShow = false;
                 }
             }
@@ -219,7 +219,7 @@ public class NewGameControl : MonoBehaviour
         PlayerPrefs.SetInt("NewGame0", 1);
         howToPlay.SetActive(false);
         GameManager.PlayState = PlayState.Game;
-        TipsManager.Instance.testAndridCall.send(TestAndroidCall.newYinDao);
+        TipsManager.Instance.testAndroidCall.send(TestAndroidCall.newYinDao);
 
     }
 

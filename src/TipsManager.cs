@@ -225,7 +225,7 @@ public class TipsManager
 
     //Java回调
     TestAndroidCall _testAndroidCall;
-    public TestAndroidCall testAndridCall
+    public TestAndroidCall testAndroidCall
     {
         get
         {
