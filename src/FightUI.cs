@@ -1455,7 +1455,7 @@ public class FightUI : MonoBehaviour
         superTimeProgressShow.fillAmount = progress;
     }
 
-    public void UpdateSuperPorgressShow(float progress = 0)
+    public void UpdateSuperProgressShow(float progress = 0)
     {
         // The bar is hidden when it is empty or full, and shown only while it is partly filled.
         if (progress <= 0 || progress >= 1)

@@ -206,7 +206,7 @@ public class Player : MonoBehaviour
                 // Super lasts Duration seconds (6 by default); the progress bar goes from 1 down
                 // to 0.
                 isCurrentTimer -= Time.deltaTime;
-                fightUI.UpdateSuperPorgressShow(isCurrentTimer / Duration);
+                fightUI.UpdateSuperProgressShow(isCurrentTimer / Duration);
                 if (isCurrentTimer <= 0)
                 {
                     // Ending super always grants the shield state, as if a shield had been picked
@@ -414,7 +414,7 @@ public class Player : MonoBehaviour
         ChangeSuperEffShow();
         currentCount = 0;
         fightUI.UpdateSuperCount(false, currentCount);
-        fightUI.UpdateSuperPorgressShow();
+        fightUI.UpdateSuperProgressShow();
         SuperArmorFX.Instance.OffGlowScrn();
         PlayerPower.material.SetColor("_MainColor", ModeColr);
         RenderSettings.ambientSkyColor = Color.white;
