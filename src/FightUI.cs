@@ -2367,7 +2367,7 @@ public class FightUI : MonoBehaviour
     /// 每次刚进入游戏播放一边
     /// </summary>
     /// <param name="text"></param>
-    public void UpdatenewGameShowTexT(string text)
+    public void UpdateNewGameShowText(string text)
     {
         // The text is switched off and on again so anything tied to its activation plays again on
         // each call.

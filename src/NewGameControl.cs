@@ -73,11 +73,11 @@ public class NewGameControl : MonoBehaviour
                 isTimeScale1 = true;
                 if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
                 {
-                    TipsManager.Instance.FightUI.UpdatenewGameShowTexT("点击并滑动以躲避导弹！");
+                    TipsManager.Instance.FightUI.UpdateNewGameShowText("点击并滑动以躲避导弹！");
                 }
                 else
                 {
-                    TipsManager.Instance.FightUI.UpdatenewGameShowTexT("Tap&drag\u00A0to\u00A0move\u00A0the\u00A0plane\n\nAvoid\u00A0missiles！");
+                    TipsManager.Instance.FightUI.UpdateNewGameShowText("Tap&drag\u00A0to\u00A0move\u00A0the\u00A0plane\n\nAvoid\u00A0missiles！");
                 }
 
             }
@@ -94,7 +94,7 @@ public class NewGameControl : MonoBehaviour
             // to half speed.
             if (isEndTime && startTime - endTime >= 2.0f)
             {
-                TipsManager.Instance.FightUI.UpdatenewGameShowTexT(string.Empty);
+                TipsManager.Instance.FightUI.UpdateNewGameShowText(string.Empty);
 
                 newGameEndBtn.gameObject.SetActive(true);
                 isEndTime = false;
@@ -169,11 +169,11 @@ public class NewGameControl : MonoBehaviour
         Time.timeScale = 0.05f;
         if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
         {
-            TipsManager.Instance.FightUI.UpdatenewGameShowTexT("等待飞机充能，进入无敌状态");
+            TipsManager.Instance.FightUI.UpdateNewGameShowText("等待飞机充能，进入无敌状态");
         }
         else
         {
-            TipsManager.Instance.FightUI.UpdatenewGameShowTexT("Missiles\u00A0stay\u00A0in\u00A0the\u00A0circle\n\u00A0While\u00A0the\u00A0progress\u00A0bar\u00A0is\u00A0ready\n\n\u00A0then\u00A0Enter\u00A0fever\u00A0mode");
+            TipsManager.Instance.FightUI.UpdateNewGameShowText("Missiles\u00A0stay\u00A0in\u00A0the\u00A0circle\n\u00A0While\u00A0the\u00A0progress\u00A0bar\u00A0is\u00A0ready\n\n\u00A0then\u00A0Enter\u00A0fever\u00A0mode");
 
         }
 
