@@ -1653,7 +1653,7 @@ public class FightUI : MonoBehaviour
             chayeNum++;
             if (chayeNum >= 4)
             {
-                TipsManager.Instance.testAndroidCall.PlayerIntertitial();
+                TipsManager.Instance.testAndroidCall.PlayerInterstitial();
                 chayeNum = 0;
             }
         }
@@ -2235,7 +2235,7 @@ public class FightUI : MonoBehaviour
             pauseChaYeNum++;
             if (pauseChaYeNum >= 4)
             {
-                TipsManager.Instance.testAndroidCall.PlayerIntertitial();
+                TipsManager.Instance.testAndroidCall.PlayerInterstitial();
                 pauseChaYeNum = 0;
             }
         }

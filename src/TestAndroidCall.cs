@@ -25,7 +25,7 @@ public class TestAndroidCall : MonoBehaviour
         PolyBaseApi.showRewardVideo(OnRewardWatched, OnRewardClosed);
     }
 
-    public void PlayerIntertitial()
+    public void PlayerInterstitial()
     {
         PolyBaseApi.showInterstitial(OnInterstitialClosed);
     }
