@@ -1964,7 +1964,7 @@ public class FightUI : MonoBehaviour
         videoGame.SetActive(false);
     }
 
-    public void tipVidoPanel(string tip)
+    public void tipVideoPanel(string tip)
     {
         SkinVideoGame.SetActive(true);
         SkinVideoGame.transform.Find("Bg/tipText").GetComponent<Text>().text = tip;

@@ -207,11 +207,11 @@ public class SkinPlayerBgItem : MonoBehaviour
                   if (LocalizationManager.Instance.useLanguage == UseLanguage.Chinese)
                   {
                       // The shortfall is price minus gold, e.g. 5000 - 1200 gives 3800.
-                      TipsManager.Instance.FightUI.tipVidoPanel("你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币");
+                      TipsManager.Instance.FightUI.tipVideoPanel("你拥有" + GameManager.Gold + "金币，还差" + (date.money - GameManager.Gold) + "看视频加200金币");
                   }
                   else
                   {
-                      TipsManager.Instance.FightUI.tipVidoPanel("You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins");
+                      TipsManager.Instance.FightUI.tipVideoPanel("You have " + GameManager.Gold + " gold coins, " + (date.money - GameManager.Gold) + " short; watch a video for 200 gold coins");
                   }
               }
           }
