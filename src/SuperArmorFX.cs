@@ -141,11 +141,11 @@ public class SuperArmorFX : MonoBehaviour{
     /// Stores the Off colours every fade returns to; call before OffFXScrn or the fade lerps toward
     /// default (zero) colours.
     /// </summary>
-    public void Color01(Color FogColor,Color FilterColorUp, Color FilterColorDow,Color FilterColorMiddle)
+    public void Color01(Color FogColor,Color FilterColorUp, Color FilterColorDown,Color FilterColorMiddle)
     {
         OffFogColor = FogColor;
         OffFilterColorUp = FilterColorUp;
-        OffFilterColorDown = FilterColorDow;
+        OffFilterColorDown = FilterColorDown;
         OffFilterColorMiddle = FilterColorMiddle;
     }
 
