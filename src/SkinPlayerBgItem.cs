@@ -41,7 +41,7 @@ public class SkinPlayerBgItem : MonoBehaviour
 	private GameObject TipImage;
 	#endregion
 	/// <summary>
-	/// For IDs up to 4 the task progress taskProgress is compared with date.money; for the rest, Gold
+	/// For IDs up to 4 taskProgress is compared with date.money; for the rest, Gold
 	/// is compared with the price. bgTipShow changes the marker only while the entry is still
 	/// locked, and the New image then mirrors date.IsTip.
 	/// </summary>
